@@ -1,0 +1,47 @@
+using UnityEngine;
+using SpeechLib;
+using System.IO;
+
+public class TTSpeach : MonoBehaviour
+{
+    public string intro;
+    public string bielleManivelle;
+
+    [Range(0,10)]
+    public int voiceRate = 2;
+
+    SpVoice voice;
+
+    /// <summary>
+    /// Reads from Application.dataPath/Resources/TTS as a plain file path, not through
+    /// Resources.Load. A missing file throws.
+    /// </summary>
+    string loadXMLStandalone(string fileName)
+    {
+        string path = System.IO.Path.Combine("Resources/TTS", fileName);
+        string filePath = Path.Combine(Application.dataPath, path);
+        StreamReader reader = new StreamReader(filePath);
+        string result = reader.ReadToEnd();
+        return result;
+    }
+    void Awake()
+    {
+        voice = new SpVoiceClass();
+        voice.Volume = 100;
+        voice.Rate = 1;
+
+        intro = loadXMLStandalone("01_Introduction.txt");
+        bielleManivelle = loadXMLStandalone("02_Exercice BielleManivelle.txt");
+    }
+    public void speak(string str)
+    {
+        // The async flag makes this return at once while speech plays in the background.
+        voice.Speak(str, SpeechVoiceSpeakFlags.SVSFlagsAsync);
+    }
+    public void stop()
+    {
+        // After this, voice is null, so speak must not be called again.
+        voice.Pause();
+        voice = null;
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using Melmeria.UI;
+
+public class TabTrigger : MonoBehaviour
+{
+    public InterfaceGroup LinkedGroup;
+    public int TabToActive = 1;
+
+    /// <summary>
+    /// Sets the tab on every entry, including when that tab is already shown.
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.name == "CatchPoint")
+        {
+            print("Touch : " + TabToActive);
+            LinkedGroup.CurrentTab = TabToActive;
+        }
+    }
+}
