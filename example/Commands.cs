@@ -50,7 +50,7 @@ namespace Example
                     Host.Run(number(w[1]));
                     return true;
                 case "hand":
-                    Transform hand = Find("Controller (" + w[1] + ")").transform;
+                    Transform hand = Find("Controller_" + w[1]).transform;
                     if (w[2] == "to")
                         hand.position += Find(w[3]).transform.position + (w.Length > 4 ? vector(w, 4) : Vector3.zero) - hand.Find("CatchPoint").position;
                     else if (w[2] == "by")
@@ -61,7 +61,7 @@ namespace Example
                         return false;
                     return true;
                 case "trigger":
-                    Find("Controller (" + w[1] + ")").GetComponent<SteamVR_TrackedController>().triggerPressed = w[2] == "on";
+                    Find("Controller_" + w[1]).GetComponent<SteamVR_TrackedController>().triggerPressed = w[2] == "on";
                     return true;
                 case "key":
                     if (!Enum.TryParse(w[1], true, out KeyCode key))
@@ -75,7 +75,7 @@ namespace Example
                     Find(w[1]).SendMessage(w[2], w.Length > 3 ? Find(w[3]) : null);
                     return true;
                 case "show":
-                    show(Find(w[1]));
+                    show(Find(string.Join(" ", w.Skip(1))));
                     return true;
                 case "quit":
                     Host.Quit();
@@ -151,6 +151,8 @@ namespace Example
                     parts.Add("mainTexture " + format(r.sharedMaterial.mainTexture) + ", emission " + r.sharedMaterial.GetColor("_EmissionColor"));
                 if (c is LineRenderer line)
                     parts.Add("points " + string.Join(" ", Enumerable.Range(0, line.positionCount).Select(line.GetPosition)));
+                if (c is MeshFilter filter && filter.sharedMesh != null)
+                    parts.Add("mesh " + filter.sharedMesh.vertexCount + " vertices, " + filter.sharedMesh.triangles.Length + " indices, size " + filter.sharedMesh.bounds.size);
                 if (c is SteamVR_TrackedObject tracked)
                 {
                     var device = SteamVR_Controller.Input((int)tracked.index);

@@ -34,7 +34,7 @@ namespace Example
 
         static SteamVR_TrackedObject controller(string side, float x, SteamVR_TrackedObject.EIndex index)
         {
-            var hand = obj("Controller (" + side + ")", null, x, 1.2f, -1.5f);
+            var hand = obj("Controller_" + side, null, x, 1.2f, -1.5f);
             var tracked = hand.AddComponent<SteamVR_TrackedObject>();
             tracked.index = index;
             hand.AddComponent<SteamVR_TrackedController>();

@@ -1,21 +1,140 @@
 using Melmeria.Crankrod;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
     public class CrankRodTests
     {
+        readonly Play play = new Play();
+        readonly CrankRod crankRod = Play.Get<CrankRod>("CrankRod");
+
+        static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
+        }
+
         [Fact]
         public void TableHasThePistonAtBothDeadCentres()
         {
-            var play = new Play();
-            play.Do("wait 0.5");
             var kinematic = Play.Get<Kinematic>("DataInterface");
             kinematic.UpdateTables(DataUpdateType.SpreadSheet);
             Assert.Equal(300f, kinematic.GetMovementTableValueAt(0), 3);
             Assert.Equal(120f, kinematic.GetMovementTableValueAt(5), 3);
             Assert.Equal(1.5f, kinematic.GetTimeTableValueAt(5), 4);
+        }
+
+        [Fact]
+        public void CrankTurnsByItselfWithTheRodOnItsPin()
+        {
+            float start = crankRod.CrankAngle;
+            play.Do("wait 1");
+            Assert.Equal(start + 120, crankRod.CrankAngle, 1);
+            Transform rodEnd = crankRod.Rod.EndPart;
+            Near(crankRod.Crank.EndPart.position + new Vector3(0, 0.005f, 0), crankRod.Rod.transform.position);
+            Assert.Equal(0f, rodEnd.position.z, 3);
+            Assert.Equal(0.21f, Vector3.Distance(rodEnd.position, crankRod.Rod.transform.position), 3);
+            Assert.Equal(0.075f, crankRod.Crank.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
+            Assert.Equal(0.195f, crankRod.Rod.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
+        }
+
+        [Fact]
+        public void DraggingTheSliderSetsTheCrankLength()
+        {
+            play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by -0.03 0 0", "wait 0.1", "trigger right off", "wait 0.1");
+            Assert.Equal(0.06f, crankRod.CrankLength, 4);
+            Assert.Equal("Manivelle 60 mm", Play.Text("InputCrankLength/texte"));
+            Assert.Equal(0.045f, crankRod.Crank.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
+            Assert.Equal(0.147f, Commands_Find("Course/Min").localPosition.x, 4);
+            Assert.Equal(0.267f, Commands_Find("Course/Max").localPosition.x, 4);
+            Assert.EndsWith(" mm", Play.Text("GapSize"));
+            Assert.Equal(120f, float.Parse(Play.Text("GapSize").Replace(" mm", "")), 3);
+        }
+
+        static Transform Commands_Find(string path) => Example.Commands.Find(path).transform;
+
+        [Fact]
+        public void DialsSetTheAnglesWithoutAutomaticRotationAndPlayPauseStopsTheTurning()
+        {
+            play.Do("set CrankRod IsRotationAutomatic false");
+            play.Turn("InputCrankAngle/Btn", 45);
+            play.Do("wait 0.1");
+            Assert.Equal(45f, crankRod.CrankAngle);
+            Assert.Equal("Angle : 45°", Play.Text("InputCrankAngle/texte"));
+
+            play.Touch("BoutonScara/Bouton");
+            Assert.False(crankRod.IsRodConstrained);
+            play.Turn("InputRodAngle/Btn", 30, "left");
+            play.Do("wait 0.1");
+            Assert.Equal(30f, crankRod.RodAngle);
+            Assert.Equal(45f, crankRod.CrankAngle);
+
+            play.Touch("BoutonScara/Bouton");
+            Assert.True(crankRod.IsRotationAutomatic);
+            play.Touch("BoutonPlayPause");
+            float stopped = crankRod.CrankAngle;
+            play.Do("wait 0.5");
+            Assert.Equal(stopped, crankRod.CrankAngle);
+            Assert.True(Example.Commands.Find("BoutonPlayPause/Play").activeSelf);
+            play.Touch("BoutonPlayPause");
+            play.Do("wait 0.5");
+            Assert.InRange(crankRod.CrankAngle - stopped, 60f, 90f);
+        }
+
+        [Fact]
+        public void GraphIsRedrawnWhenTheLengthChanges()
+        {
+            var line = Play.Get<LineRenderer>("MovementLine");
+            var kinematic = Play.Get<Kinematic>("DataInterface");
+            Assert.Equal(kinematic.LinePoints, line.positionCount);
+            Assert.Equal(300f / ((300 + 120) / 0.5f), line.GetPosition(0).y, 3);
+            Assert.Equal(1f, line.GetPosition(line.positionCount - 1).x, 4);
+            play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by -0.03 0 0", "wait 0.1", "trigger right off", "wait 0.1");
+            Assert.Equal(270f / ((270 + 150) / 0.5f), line.GetPosition(0).y, 3);
+            kinematic.UpdateTables(DataUpdateType.Line);
+            Assert.Equal(kinematic.GetSpeedTableValueAt(10) / ((kinematic.GetMaxSpeed() + Mathf.Abs(kinematic.GetMinSpeed())) / 0.5f), Play.Get<LineRenderer>("SpeedLine").GetPosition(10).y, 4);
+        }
+
+        [Fact]
+        public void TableSwitchesBetweenDegreesAndRadians()
+        {
+            Assert.Equal("300", Play.Text("Tableau/Mouvement/Row0"));
+            Assert.Equal("120", Play.Text("Tableau/Mouvement/Row5"));
+            Assert.Equal("1.5", Play.Text("Tableau/Temps/Row5"));
+            Assert.Equal("36", Play.Text("Tableau/Theta/Row1"));
+            play.Touch("BoutonAngles/btn");
+            Assert.Equal("angles (Rad)", Play.Text("AngleValue"));
+            Assert.Equal("0.6", Play.Text("Tableau/Theta/Row1"));
+            play.Touch("BoutonAngles/btn");
+            Assert.Equal("angles (Deg)", Play.Text("AngleValue"));
+            Assert.Equal("36", Play.Text("Tableau/Theta/Row1"));
+        }
+
+        [Fact]
+        public void EquationsShowTheCurrentValues()
+        {
+            play.Do("set CrankRod IsRotationAutomatic false");
+            play.Turn("InputCrankAngle/Btn", 30);
+            Assert.StartsWith("R = ||OA|| = 90 ", Play.Text("BaseVariableDeclaration"));
+            Assert.EndsWith("L = ||AB|| = 210.00", Play.Text("BaseVariableDeclaration"));
+            Assert.Equal("||AH|| =  45.00", Play.Text("DynamicEquation_AH"));
+            Assert.StartsWith("Vp = -90.00 x 2.09(sin(0.52)", Play.Text("DynamicEquation_VitessePiston"));
+        }
+
+        [Fact]
+        public void GaugesFollowTheAnglesAndHSitsUnderA()
+        {
+            play.Do("set CrankRod IsRotationAutomatic false");
+            play.Turn("InputCrankAngle/Btn", 60);
+            var o = Play.Get<Image>("RepresentationAngleO");
+            var a = Play.Get<Image>("RepresentationAngleA");
+            Assert.Equal(60f / 360 - 0.01f, o.fillAmount, 4);
+            Assert.Equal(Mathf.Abs(180 - crankRod.RodAngle) / 360, a.fillAmount, 4);
+            Assert.Equal(0.5f - o.fillAmount - a.fillAmount, Play.Get<Image>("RepresentationAngleTroisieme").fillAmount, 4);
+            Vector3 pointA = Commands_Find("CrankRod/A").localPosition;
+            Near(new Vector3(0.045f, 0, -0.0779f), pointA);
+            Near(new Vector3(pointA.x, 0, 0), Commands_Find("CrankRod/H").localPosition);
         }
     }
 }

@@ -26,6 +26,21 @@ namespace Tests
                 commands.Run(line);
         }
 
+        /// <summary>The hand touches the object, then goes back out.</summary>
+        public void Touch(string path, string side = "right")
+        {
+            Do("hand " + side + " to " + path, "wait 0.1", "hand " + side + " by 0 0 -0.4", "wait 0.1");
+        }
+
+        /// <summary>The hand grabs the object's dial and rolls from 90 to 90 - degrees.</summary>
+        public void Turn(string path, int degrees, string side = "right")
+        {
+            Do("hand " + side + " to " + path, "hand " + side + " roll 90", "wait 0.1", "trigger " + side + " on",
+                "hand " + side + " roll " + (90 - degrees), "wait 0.1", "trigger " + side + " off", "hand " + side + " by 0 0 -0.4", "wait 0.1");
+        }
+
+        public static string Text(string path) => Get<TMPro.TMP_Text>(path).text;
+
         public static T Get<T>(string path) => Commands.Find(path).GetComponent<T>();
     }
 }

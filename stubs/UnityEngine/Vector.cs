@@ -166,7 +166,7 @@ namespace UnityEngine
 
         static float wrap(float angle)
         {
-            angle %= 360f;
+            angle = (float)Math.Round(angle % 360f, 4);
             if (angle < 0)
                 angle += 360f;
             return angle >= 359.9999f ? 0 : angle + 0f;
