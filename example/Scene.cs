@@ -1,6 +1,11 @@
+using System.Collections.Generic;
 using System.Reflection;
+using Melmeria;
 using Melmeria.Crankrod;
+using Melmeria.Exercices;
+using Melmeria.Exercices.Quiz;
 using Melmeria.Parts;
+using Melmeria.ScrewNut;
 using Melmeria.UI;
 using TMPro;
 using UnityEngine;
@@ -18,7 +23,246 @@ namespace Example
         {
             Host.Reset();
             rig();
-            crankRodStation();
+            CrankRod crankRod = crankRodStation();
+            ScrewNut screwNut = screwNutStation();
+            var came = obj("Came", null, -2, 1, 1.2f);
+            came.AddComponent<StateOnStart>().isActiveOnStart = false;
+            renderer(came, "Came");
+
+            var cube = obj("Cube", null, -2, 1, 0);
+            var faceBM = face("FaceBielleManivelle", cube, 0, -0.16f, FaceUnlock.systemes.BielleManivelle);
+            var faceVE = face("FaceVisEcrous", cube, 0.16f, 0, FaceUnlock.systemes.VisEcrous);
+            face("FaceCame", cube, -0.16f, 0, FaceUnlock.systemes.Came);
+            face("FaceInnactive", cube, 0, 0.16f, FaceUnlock.systemes.Innactive);
+            foreach (FaceUnlock f in cube.GetComponentsInChildren<FaceUnlock>())
+            {
+                f.BielleManivelle = crankRod.transform.parent.gameObject;
+                f.VisEcrous = screwNut.transform.parent.gameObject;
+                f.Came = came;
+            }
+
+            var manager = obj("ExercicesManager", null).AddComponent<ExercicesManager>();
+            manager.Exercices.Add(crankRodExercise(crankRod, faceBM));
+            manager.Exercices.Add(screwNutExercise(screwNut, faceVE));
+            freeExercise(crankRod);
+        }
+
+        /// <summary>A face of the cube with its slider lock, starting at the top.</summary>
+        static FaceUnlock face(string name, GameObject cube, float x, float z, FaceUnlock.systemes system)
+        {
+            var o = obj(name, cube, x, 0, z);
+            o.transform.localScale = Vector3.one * 0.25f;
+            var face = o.AddComponent<FaceUnlock>();
+            face.SystemeMecanique = system;
+            face.sliderBG = obj("SliderBG", o, 0, 0.309f, 0).transform;
+            var slider = obj("Slider", o, 0, 0.618f, 0);
+            slider.AddComponent<ProxyTrigger>();
+            collider(slider, 0.2f);
+            renderer(slider, "CubeSlider");
+            slider.AddComponent<CubeLightEffect>();
+            face.sliderElement = slider.transform;
+            return face;
+        }
+
+        /// <summary>
+        /// The crank-rod exercise: one CrankRodStep asking for a 100 mm crank and a 250 mm rod,
+        /// whose markers wait at the dead centres, then the quiz.
+        /// </summary>
+        static Exercice crankRodExercise(CrankRod crankRod, FaceUnlock lockingFace)
+        {
+            GameObject station = crankRod.transform.parent.gameObject;
+            var exercise = obj("ExerciceBielleManivelle", station).AddComponent<Exercice>();
+            exercise.LockingFace = lockingFace;
+            exercise.Face = obj("ExerciceFaceBM", lockingFace.transform.parent.gameObject, 0, 0.05f, -0.17f);
+            exercise.FaceBackend = obj("BackendBM", lockingFace.transform.parent.gameObject, 0, 0.05f, -0.1f);
+
+            var step = obj("EtapeLongueurs", station, -0.8f, 0, -0.3f).AddComponent<CrankRodStep>();
+            stepInterface(step, exercise, "Réglez la manivelle à 100 mm et la bielle à 250 mm.");
+            var targets = obj("Cibles", crankRod.gameObject, 0, 0.005f, 0);
+            field(step, "pointMin", marker("PointMin", targets));
+            field(step, "pointMax", marker("PointMax", targets));
+            field(step, "positions", new Vector2(0.15f, 0.35f));
+            field(step, "crankLength", 100);
+            field(step, "rodLength", 250);
+            field(step, "linkedSlider", new[] { crankRod.InputCrankLength, crankRod.InputRodLength });
+            var next = button("SuivantBM", station, -0.8f, -0.1f, -0.3f, 1f);
+            next.OnActive.AddListener(exercise.NextStep);
+            next.transform.parent.gameObject.SetActive(false);
+            field(step, "btnToNextStep", next.transform.parent.gameObject);
+            exercise.Steps.Add(step);
+
+            exercise.Quiz = quiz(station, exercise);
+            return exercise;
+        }
+
+        /// <summary>The step's instruction text, checkbox and title.</summary>
+        static void stepInterface(Step step, Exercice exercise, string consigne)
+        {
+            step.ReferingExercice = exercise;
+            step.Consigne_Text = consigne;
+            step.Consigne_TextMeshPro = text("Consigne", step.gameObject);
+            step.Checkbox = checkbox("Checkbox", step.gameObject, -0.1f, 0);
+            step.Title = obj("Titre", step.gameObject, 0, 0.05f, 0);
+            step.Title.SetActive(false);
+        }
+
+        static GameObject marker(string name, GameObject parent)
+        {
+            var o = obj(name, parent);
+            var trigger = obj("Trigger", o);
+            // Long enough along the rod's travel that the rod's end stays over a second in each,
+            // so both stay lit from one turn to the next.
+            collider(trigger, 0.04f).size = new Vector3(0.14f, 0.04f, 0.04f);
+            renderer(trigger, "Cible");
+            var change = trigger.AddComponent<Trigger_Change_Texture>();
+            change.Normal = new Texture2D(64, 64) { name = "CibleNormale" };
+            change.Over = new Texture2D(64, 64) { name = "CibleAtteinte" };
+            return o;
+        }
+
+        static Checkbox checkbox(string name, GameObject parent, float x, float y)
+        {
+            var o = obj(name, parent, x, y, 0);
+            renderer(o, "Checkbox");
+            collider(o, 0.03f);
+            var box = o.AddComponent<Checkbox>();
+            box.CheckedTexture = new Texture2D(32, 32) { name = "Coche" };
+            box.UncheckedTexture = new Texture2D(32, 32) { name = "Case" };
+            return box;
+        }
+
+        /// <summary>The quiz panel: a question, three answers with their checkboxes, a verdict and a next button.</summary>
+        static Quiz quiz(GameObject station, Exercice exercise)
+        {
+            var quiz = obj("Quiz", station).AddComponent<Quiz>();
+            quiz.Name = "BielleManivelle";
+            quiz.ReferringExercice = exercise;
+            var panel = obj("QuizInterface", station, -1.2f, 0.3f, -0.3f);
+            field(panel.AddComponent<ApparitionInterface>(), "startTargetScale", Vector3.one);
+            quiz.Interface = panel;
+            quiz.QuestionText = text("Question", panel, 0, 0.15f, 0);
+            for (int i = 0; i < 3; i++)
+            {
+                int index = i;
+                var answer = obj("Reponse" + i, panel, 0, 0.08f - 0.06f * i, 0);
+                quiz.AnswersText.Add(text("Texte", answer));
+                var box = checkbox("Checkbox", answer, -0.15f, 0);
+                box.gameObject.AddComponent<CheckboxButton>().OnStateChange.AddListener(() => quiz.CheckAnswer(index));
+                quiz.AnswerCheckbox.Add(box);
+            }
+            quiz.WrongAnswerText = text("Verdict", panel, 0, -0.12f, 0).gameObject;
+            button("QuizSuivant", panel, 0.15f, -0.18f, 0).OnTrigger.AddListener(quiz.NextQuestion);
+            return quiz;
+        }
+
+        /// <summary>ExerciceBielleManivelle: markers behind a half-turned parent, moved level by level.</summary>
+        static void freeExercise(CrankRod crankRod)
+        {
+            GameObject station = crankRod.transform.parent.gameObject;
+            var targets = obj("CiblesLibres", crankRod.gameObject, 0, 0.005f, 0);
+            targets.transform.localRotation = Quaternion.AngleAxis(180, Vector3.up);
+            var free = obj("ExerciceLibre", station, -0.8f, -0.3f, -0.3f).AddComponent<ExerciceBielleManivelle>();
+            free.PointMin = marker("PointMinLibre", targets);
+            free.PointMax = marker("PointMaxLibre", targets);
+            free.MinMax = new[] { new Vector2(0.12f, 0.3f), new Vector2(0.15f, 0.35f) };
+            free.Checkboxes = new List<Checkbox> { checkbox("Niveau1", free.gameObject, 0, 0), checkbox("Niveau2", free.gameObject, 0.05f, 0) };
+            var next = button("SuivantLibre", station, -0.8f, -0.4f, -0.3f, 1f);
+            next.OnActive.AddListener(free.levelUp);
+            next.OnActive.AddListener(free.StartExercice);
+            next.transform.parent.gameObject.SetActive(false);
+            free.BtnExoSuivant = next.transform.parent.gameObject;
+            var end = text("FinDePartie", free.gameObject, 0, -0.05f, 0);
+            end.text = "Bravo, exercice terminé !";
+            end.gameObject.SetActive(false);
+            free.FinDePartie.AddListener(() => end.gameObject.SetActive(true));
+        }
+
+        /// <summary>The screw-nut station around (2, 1, 0): the screw, the nut, the key, the two circlips and their slots.</summary>
+        static ScrewNut screwNutStation()
+        {
+            var station = obj("VisEcrou", null, 2, 1, 0);
+            station.AddComponent<StateOnStart>().isActiveOnStart = false;
+            var screwNut = obj("ScrewNut", station).AddComponent<ScrewNut>();
+            screwNut.Screw = obj("Screw", screwNut.gameObject);
+            screwNut.Nut = obj("Nut", screwNut.gameObject, 0.1f, 0, 0);
+            foreach (GameObject o in new[] { screwNut.Screw, screwNut.Nut })
+            {
+                o.AddComponent<Rigidbody>();
+                renderer(o, o.name);
+            }
+            screwNut.ScrewTranslationDestination = new Vector3(-0.1f, 0, 0);
+            screwNut.ScrewRotationValue = new Vector3(360, 0, 0);
+            screwNut.NutTranslationDestination = new Vector3(0.2f, 0, 0);
+            screwNut.NutRotationValue = new Vector3(360, 0, 0);
+            screwNut.EaseType = iTween.EaseType.linear;
+
+            var tray = obj("Pieces", station, 0, -0.2f, -0.3f);
+            screwNut.Clavette = piece("Clavette", tray, -0.1f);
+            screwNut.Circlips_1 = piece("Circlips_1", tray, 0);
+            screwNut.Circlips_2 = piece("Circlips_2", tray, 0.1f);
+            var ok = material("EmplacementOk");
+            var empty = material("EmplacementVide");
+            screwNut.Screw_ClavettePosition = slot("Screw_ClavettePosition", screwNut.Screw, 0, screwNut.Clavette, ok, empty);
+            screwNut.Screw_CirclipsPosition = slot("Screw_CirclipsPosition", screwNut.Screw, 0.04f, screwNut.Circlips_1, ok, empty);
+            screwNut.Nut_ClavettePosition = slot("Nut_ClavettePosition", screwNut.Nut, 0, screwNut.Clavette, ok, empty);
+            screwNut.Nut_CirclipsPosition = slot("Nut_CirclipsPosition", screwNut.Nut, 0.04f, screwNut.Circlips_2, ok, empty);
+
+            var animate = button("BoutonAnimer", station, -0.1f, -0.3f, -0.3f, 0.5f);
+            animate.OnActive.AddListener(screwNut.Animate);
+            var reset = button("BoutonReset", station, 0.1f, -0.3f, -0.3f, 0.5f);
+            reset.OnActive.AddListener(screwNut.ResetPositons);
+            return screwNut;
+        }
+
+        static GameObject piece(string name, GameObject tray, float x)
+        {
+            var o = obj(name, tray, x, 0, 0);
+            o.tag = "Grabbable";
+            o.AddComponent<InteractiblePart>();
+            collider(o, 0.02f);
+            o.AddComponent<Rigidbody>();
+            renderer(o, name);
+            return o;
+        }
+
+        static GameObject slot(string name, GameObject holder, float x, GameObject part, Material ok, Material empty)
+        {
+            var o = obj(name, holder, x, 0, -0.06f);
+            renderer(o, "Emplacement");
+            collider(o, 0.03f);
+            var slot = o.AddComponent<HoloEmplacement>();
+            slot.LinkedElement = part.GetComponent<InteractiblePart>();
+            slot.ElementOk = ok;
+            slot.NoElement = empty;
+            return o;
+        }
+
+        /// <summary>The screw-nut exercise: one Step_VisEcrou asking for the screw held and the nut free, no quiz.</summary>
+        static Exercice screwNutExercise(ScrewNut screwNut, FaceUnlock lockingFace)
+        {
+            GameObject station = screwNut.transform.parent.gameObject;
+            var exercise = obj("ExerciceVisEcrou", station).AddComponent<Exercice>();
+            exercise.LockingFace = lockingFace;
+            exercise.Face = obj("ExerciceFaceVE", lockingFace.transform.parent.gameObject, 0.17f, 0.05f, 0);
+            exercise.FaceBackend = obj("BackendVE", lockingFace.transform.parent.gameObject, 0.1f, 0.05f, 0);
+            exercise.UseQuiz = false;
+            screwNut.Exercice = exercise;
+
+            var step = obj("EtapeContraintes", station, -0.3f, 0.2f, -0.3f).AddComponent<Step_VisEcrou>();
+            stepInterface(step, exercise, "Bloquez la vis en rotation et en translation, laissez l'écrou libre.");
+            step.ScrewConstraint = Constraint.RotationTranslation;
+            step.NutConstraint = Constraint.None;
+            step.GoodGame = text("GoodGame", step.gameObject, 0, -0.05f, 0).gameObject;
+            step.BadGame = text("BadGame", step.gameObject, 0, -0.1f, 0).gameObject;
+            step.GoodGame.GetComponent<TextMeshPro>().text = "Bravo !";
+            step.BadGame.GetComponent<TextMeshPro>().text = "Ce n'est pas le bon montage.";
+            step.GoodGame.SetActive(false);
+            step.BadGame.SetActive(false);
+            step.Shema_Mat = obj("Schema", step.gameObject, 0.2f, 0, 0);
+            renderer(step.Shema_Mat, "Schema");
+            field(step, "Shema_Image", new Texture2D(256, 256) { name = "SchemaVisEcrou" });
+            exercise.Steps.Add(step);
+            return exercise;
         }
 
         static void rig()
@@ -47,9 +291,10 @@ namespace Example
         }
 
         /// <summary>The crank-rod station, its inputs and its data panel, around (0, 1, 0).</summary>
-        static void crankRodStation()
+        static CrankRod crankRodStation()
         {
             var station = obj("BielleManivelle", null, 0, 1, 0);
+            station.AddComponent<StateOnStart>().isActiveOnStart = false;
             var root = obj("CrankRod", station);
             var crankRod = root.AddComponent<CrankRod>();
             crankRod.Mat_ManivelleMilieu = material("ManivelleMilieu");
@@ -107,6 +352,7 @@ namespace Example
 
             crankRod.DataInterface = dataPanel(station, crankRod);
             equations(station, crankRod);
+            return crankRod;
         }
 
         static CrankRodPart part(string name, GameObject parent)
@@ -194,7 +440,7 @@ namespace Example
         }
 
         /// <summary>A Bouton with its quad beside it, under one parent.</summary>
-        static Bouton button(string name, GameObject parent, float x, float y, float z)
+        static Bouton button(string name, GameObject parent, float x, float y, float z, float autoReset = 0)
         {
             var o = obj(name, parent, x, y, z);
             var b = obj("Bouton", o);
@@ -204,6 +450,8 @@ namespace Example
             renderer(obj("Quad", o), "BoutonQuad");
             field(bouton, "BaseColor", new Color(0.2f, 0.6f, 1f));
             field(bouton, "ActiveColor", new Color(0.1f, 1f, 0.45f));
+            field(bouton, "autoReset", autoReset > 0);
+            field(bouton, "timeBeforeAutoReset", autoReset);
             return bouton;
         }
 

@@ -10,6 +10,11 @@ namespace Tests
         readonly Play play = new Play();
         readonly CrankRod crankRod = Play.Get<CrankRod>("CrankRod");
 
+        public CrankRodTests()
+        {
+            play.Do("send FaceBielleManivelle hideElements", "wait 0.1");
+        }
+
         static void Near(Vector3 expected, Vector3 actual)
         {
             Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);

@@ -39,6 +39,22 @@ namespace Tests
                 "hand " + side + " roll " + (90 - degrees), "wait 0.1", "trigger " + side + " off", "hand " + side + " by 0 0 -0.4", "wait 0.1");
         }
 
+        /// <summary>The hand takes a part and lays it where the other object is.</summary>
+        public void Carry(string part, string to, string side = "right")
+        {
+            Do("hand " + side + " to " + part, "wait 0.1", "trigger " + side + " on", "wait 0.1", "hand " + side + " to " + to, "wait 0.1",
+                "trigger " + side + " off", "wait 0.1", "hand " + side + " by 0 0 -0.4", "wait 0.1");
+        }
+
+        /// <summary>The hand pulls a face's slider down and lets it go.</summary>
+        public void Unlock(string face)
+        {
+            Do("hand right to " + face + "/Slider", "wait 0.1", "trigger right on", "wait 0.1", "hand right by 0 -0.15 0", "wait 0.1",
+                "trigger right off", "hand right by 0 0 -0.4", "wait 0.1");
+        }
+
+        public static GameObject Object(string path) => Commands.Find(path);
+
         public static string Text(string path) => Get<TMPro.TMP_Text>(path).text;
 
         public static T Get<T>(string path) => Commands.Find(path).GetComponent<T>();
