@@ -10,6 +10,7 @@ using Melmeria.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Video;
 
 namespace Example
 {
@@ -45,6 +46,157 @@ namespace Example
             manager.Exercices.Add(crankRodExercise(crankRod, faceBM));
             manager.Exercices.Add(screwNutExercise(screwNut, faceVE));
             freeExercise(crankRod);
+            crankRodHelpers(crankRod);
+            lockTop(cube);
+            interfaceArea(obj("Interface", null, 4, 1, 0));
+            var dress = obj("Habillage", null).AddComponent<GaldeVoController>();
+            dress.controller = Commands.Find("Controller_left");
+            dress.texture = new Texture2D(128, 128) { name = "TextureManette" };
+        }
+
+        /// <summary>The piston's line, a label over the rod, a line along it and the crank's reveal.</summary>
+        static void crankRodHelpers(CrankRod crankRod)
+        {
+            var piston = obj("LignePiston", crankRod.gameObject, 0, -0.01f, 0);
+            piston.AddComponent<grabPosX>().objectToGrabX = crankRod.Rod.EndPart;
+            renderer(piston, "LignePiston");
+            piston.AddComponent<LignePiston>();
+            var label = obj("EtiquetteBielle", crankRod.gameObject).AddComponent<MidPointBetweenObjects>();
+            label.A = crankRod.Rod.gameObject;
+            label.B = crankRod.Rod.EndPart.gameObject;
+            label.offset = new Vector3(0, 0.03f, 0);
+            var line = obj("LigneBielle", crankRod.gameObject);
+            line.AddComponent<LineRenderer>();
+            line.AddComponent<LineBetweenPoint>().Point = new[] { crankRod.Crank.gameObject, crankRod.Rod.gameObject, crankRod.Rod.EndPart.gameObject };
+            var reveal = crankRod.gameObject.AddComponent<apparitionCrankRod>();
+            reveal.CrankRodSTD = crankRod.Mat_ManivelleMilieu;
+        }
+
+        /// <summary>The lock on the cube's top: four borders, each with a light.</summary>
+        static void lockTop(GameObject cube)
+        {
+            var top = obj("Verrou", cube, 0, 0.16f, 0).AddComponent<TOP_verrou_ctrl>();
+            GameObject border(string name, float x, float z)
+            {
+                var o = obj(name, top.gameObject, x, 0, z);
+                renderer(o, "Bordure");
+                renderer(obj("Lumiere", o), "BordureLumiere");
+                return o;
+            }
+            top.bordureFront = border("BordureAvant", 0, -0.15f);
+            top.bordureBack = border("BordureArriere", 0, 0.15f);
+            top.bordureLeft = border("BordureGauche", -0.15f, 0);
+            top.bordureRight = border("BordureDroite", 0.15f, 0);
+        }
+
+        /// <summary>
+        /// The welcome area around (4, 1, 0): panels and buttons, narration, the video panel, the
+        /// generated meshes and the small scene helpers.
+        /// </summary>
+        static void interfaceArea(GameObject area)
+        {
+            Transform headset = Commands.Find("Camera (eye)").transform;
+            var panel = holoPanel("PanneauHolo", area, 0, 0).AddComponent<InterfaceManager>();
+            panel.MaterialToChange = panel.transform.Find("Interface_Holographique_BACKGROUND").gameObject;
+
+            var group = holoPanel("Onglets", area, 0, 0.5f).AddComponent<InterfaceGroup>();
+            group.Background = group.transform.Find("Interface_Holographique_BACKGROUND").GetComponent<MeshRenderer>();
+            for (int i = 1; i <= 2; i++)
+            {
+                group.Tabs.Add(obj("Onglet" + i, group.gameObject));
+                group.TabsTexture.Add(new Texture2D(256, 128) { name = "TextureOnglet" + i });
+                var tab = obj("TabTrigger" + i, area, i == 1 ? -0.1f : 0.1f, 0.6f, 0);
+                collider(tab, 0.03f);
+                var trigger = tab.AddComponent<TabTrigger>();
+                trigger.LinkedGroup = group;
+                trigger.TabToActive = i;
+            }
+
+            var curve = calque("CalqueCourbe", area, 0.5f, 0, 0);
+            curve.AutoReset = true;
+            var shown = obj("Courbe", area, 0.5f, 0.2f, 0);
+            renderer(shown, "Courbe");
+            shown.AddComponent<apparitionSurcalque>();
+            shown.SetActive(false);
+            curve.On.Add(shown);
+            curve.Off.Add(obj("CourbeMasquee", area, 0.5f, 0.2f, 0.05f));
+
+            var welcome = text("Bienvenue", area, 0, 1, 0.3f).gameObject.AddComponent<WriteText>();
+            welcome.XmlFileToRead = "Bienvenue.txt";
+            welcome.voiceRate = 1;
+            welcome.volumeVoice = 80;
+            var start = obj("BoutonsAccueil", area, 0, 0.85f, 0.3f);
+            start.SetActive(false);
+            welcome.ActivateElements.Add(start);
+
+            var narrator = obj("Narrateur", area, 1, 0, 0).AddComponent<TTSpeach>();
+            button("BoutonIntro", area, 0.8f, -0.3f, 0, 0.5f).OnActive.AddListener(() => narrator.speak(narrator.intro));
+            button("BoutonExercice", area, 1f, -0.3f, 0, 0.5f).OnActive.AddListener(() => narrator.speak(narrator.bielleManivelle));
+            button("BoutonStop", area, 1.2f, -0.3f, 0, 0.5f).OnActive.AddListener(narrator.stop);
+
+            var video = obj("Video", area, 0, 1.5f, 0.5f);
+            video.AddComponent<VideoPlayer>().clip = new VideoClip { name = "AnimationInterface", width = 512, height = 256, frameCount = 100 };
+            var animation = video.AddComponent<UI_AnimationTexture>();
+            animation.delay = 1;
+            animation.frameFinOuverture = 40;
+            animation.frameFinFermeture = 90;
+            video.GetComponent<MeshRenderer>().sharedMaterial = material("Video");
+
+            var box = obj("BoxGenerator", area, 0, -0.6f, 0).AddComponent<BoxGenerator>();
+            box.Mat = material("Boite");
+            box.Length = 0.2f;
+            box.Width = box.Height = 0.05f;
+            var tubeGenerator = obj("TubeGenerator", area, 0.5f, -0.6f, 0).AddComponent<TubeGenerator>();
+            tubeGenerator.Mat = material("Tube");
+            tubeGenerator.InnerBottomRadius = 1.2f;
+            var tube = obj("Tube", area, 1, -0.6f, 0).AddComponent<Tube>();
+            tube.Mat = material("Tube");
+            tube.SetRadius(0.02f, 0.03f);
+            tube.Height = 0.1f;
+            tube.Draw();
+
+            var logo = obj("Logo", area, -0.5f, 0.5f, 0).AddComponent<AutoRotate>();
+            logo.Speed = 30;
+            logo.RotateOnX = logo.RotateOnZ = false;
+            obj("Engrenage", area, -0.5f, 0, 0).AddComponent<Rotate_auto>().angleSelection = Rotate_auto.angle.z;
+            var floating = obj("PieceFlottante", area, -0.5f, -0.3f, 0);
+            floating.tag = "Grabbable";
+            floating.AddComponent<InteractiblePart>();
+            collider(floating, 0.03f);
+            floating.AddComponent<Rigidbody>();
+            var spin = floating.AddComponent<randomRotation>();
+            button("BoutonRedresser", area, -0.8f, -0.3f, 0).OnActive.AddListener(spin.ResetRotation);
+
+            obj("Etiquette", area, -0.5f, 1, 0).AddComponent<lookAt>().objectToLook = headset;
+            var plus = obj("EtiquettePlus", area, -0.3f, 1, 0).AddComponent<LookAtPlus>();
+            plus.objectToLook = headset;
+            plus.axe = LookAtPlus.axis.Y;
+
+            var palette = obj("Palette", area, 1.5f, 0, 0).AddComponent<colorChilds>();
+            palette.couleur = new Color(1f, 0.5f, 0f);
+            renderer(obj("Forme", palette.gameObject), "Forme");
+            obj("Icone", palette.gameObject).AddComponent<Image>();
+            text("Legende", palette.gameObject);
+            var dot = obj("Pastille", area, 1.5f, 0.3f, 0);
+            renderer(dot, "Pastille");
+            dot.AddComponent<elementColor>().couleur = new Color(0f, 1f, 0.5f);
+            text("TitreAccueil", area, 0, 1.2f, 0.3f).gameObject.AddComponent<textColorChange>().couleur = new Color(0.3f, 0.7f, 1f);
+
+            var menu = obj("MenuDemarrage", area, 0, 1.4f, 0.3f);
+            menu.SetActive(false);
+            obj("Attente", area).AddComponent<waitStart>().ui = menu;
+        }
+
+        /// <summary>A holographic panel lying flat: four edge colliders and its background.</summary>
+        static GameObject holoPanel(string name, GameObject parent, float x, float y)
+        {
+            var o = obj(name, parent, x, y, 0);
+            for (int i = 0; i < 4; i++)
+                o.AddComponent<BoxCollider>();
+            var background = obj("Interface_Holographique_BACKGROUND", o);
+            background.transform.localScale = new Vector3(0.04f, 1, 0.02f);
+            renderer(background, "Holo").sharedMaterial.SetColor("_EmissionColor", new Color(0.2f, 0.5f, 1f));
+            return o;
         }
 
         /// <summary>A face of the cube with its slider lock, starting at the top.</summary>
