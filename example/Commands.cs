@@ -36,7 +36,7 @@ namespace Example
             {
                 output.WriteLine(e.Message);
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException || e is OverflowException)
             {
                 output.WriteLine("bad arguments: " + line.Trim());
             }

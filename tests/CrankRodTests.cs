@@ -15,11 +15,6 @@ namespace Tests
             play.Do("send FaceBielleManivelle hideElements", "wait 0.1");
         }
 
-        static void Near(Vector3 expected, Vector3 actual)
-        {
-            Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
-        }
-
         [Fact]
         public void TableHasThePistonAtBothDeadCentres()
         {
@@ -37,7 +32,7 @@ namespace Tests
             play.Do("wait 1");
             Assert.Equal(start + 120, crankRod.CrankAngle, 1);
             Transform rodEnd = crankRod.Rod.EndPart;
-            Near(crankRod.Crank.EndPart.position + new Vector3(0, 0.005f, 0), crankRod.Rod.transform.position);
+            Play.Near(crankRod.Crank.EndPart.position + new Vector3(0, 0.005f, 0), crankRod.Rod.transform.position);
             Assert.Equal(0f, rodEnd.position.z, 3);
             Assert.Equal(0.21f, Vector3.Distance(rodEnd.position, crankRod.Rod.transform.position), 3);
             Assert.Equal(0.075f, crankRod.Crank.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
@@ -138,8 +133,8 @@ namespace Tests
             Assert.Equal(Mathf.Abs(180 - crankRod.RodAngle) / 360, a.fillAmount, 4);
             Assert.Equal(0.5f - o.fillAmount - a.fillAmount, Play.Get<Image>("RepresentationAngleTroisieme").fillAmount, 4);
             Vector3 pointA = Commands_Find("CrankRod/A").localPosition;
-            Near(new Vector3(0.045f, 0, -0.0779f), pointA);
-            Near(new Vector3(pointA.x, 0, 0), Commands_Find("CrankRod/H").localPosition);
+            Play.Near(new Vector3(0.045f, 0, -0.0779f), pointA);
+            Play.Near(new Vector3(pointA.x, 0, 0), Commands_Find("CrankRod/H").localPosition);
         }
     }
 }

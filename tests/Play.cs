@@ -57,6 +57,11 @@ namespace Tests
 
         public static string Text(string path) => Get<TMPro.TMP_Text>(path).text;
 
+        public static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
+        }
+
         public static T Get<T>(string path) => Commands.Find(path).GetComponent<T>();
     }
 }

@@ -11,11 +11,6 @@ namespace Tests
 
         static Mesh MeshOf(string path) => Play.Get<MeshFilter>(path).sharedMesh;
 
-        static void Near(Vector3 expected, Vector3 actual)
-        {
-            Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
-        }
-
         [Fact]
         public void GeneratorsBuildTheirMeshes()
         {
@@ -33,7 +28,7 @@ namespace Tests
 
             Mesh part = MeshOf("Tube");
             Assert.Equal((200, 576), (part.vertexCount, part.triangles.Length));
-            Near(new Vector3(0.06f, 0.1f, 0.06f), part.bounds.size);
+            Play.Near(new Vector3(0.06f, 0.1f, 0.06f), part.bounds.size);
             Assert.Equal(0.02f, part.vertices[0].x, 5);
         }
 
@@ -62,22 +57,22 @@ namespace Tests
             play.Do("send FaceBielleManivelle hideElements", "wait 0.5");
             Transform headset = Play.Object("Camera (eye)").transform;
             Transform label = Play.Object("Etiquette").transform;
-            Near((headset.position - label.position).normalized, label.rotation * Vector3.forward);
+            Play.Near((headset.position - label.position).normalized, label.rotation * Vector3.forward);
             Transform plus = Play.Object("EtiquettePlus").transform;
             Vector3 toHeadset = (headset.position - plus.position).normalized;
-            Near(toHeadset, plus.rotation * Vector3.up);
+            Play.Near(toHeadset, plus.rotation * Vector3.up);
             play.Do("set EtiquettePlus inverser true", "wait 0.02");
-            Near(-toHeadset, plus.rotation * Vector3.up);
+            Play.Near(-toHeadset, plus.rotation * Vector3.up);
             play.Do("set EtiquettePlus axe X", "wait 0.02");
-            Near(-toHeadset, plus.rotation * Vector3.right);
+            Play.Near(-toHeadset, plus.rotation * Vector3.right);
 
             Transform rod = Play.Object("Rod").transform, rodEnd = Play.Object("Rod/EndPart").transform;
             Assert.Equal(rodEnd.position.x, Play.Object("LignePiston").transform.localPosition.x, 4);
-            Near((rod.position + rodEnd.position) / 2 + new Vector3(0, 0.03f, 0), Play.Object("EtiquetteBielle").transform.position);
+            Play.Near((rod.position + rodEnd.position) / 2 + new Vector3(0, 0.03f, 0), Play.Object("EtiquetteBielle").transform.position);
             play.Do("wait 0.02");
             var line = Play.Get<LineRenderer>("LigneBielle");
             Assert.Equal(3, line.positionCount);
-            Near(rodEnd.position, line.GetPosition(2));
+            Play.Near(rodEnd.position, line.GetPosition(2));
         }
 
         [Fact]
