@@ -34,7 +34,7 @@ namespace Tests
             Transform rodEnd = crankRod.Rod.EndPart;
             Play.Near(crankRod.Crank.EndPart.position + new Vector3(0, 0.005f, 0), crankRod.Rod.transform.position);
             Assert.Equal(0f, rodEnd.position.z, 3);
-            Assert.Equal(0.21f, Vector3.Distance(rodEnd.position, crankRod.Rod.transform.position), 3);
+            Assert.Equal(0.21f, (rodEnd.position - crankRod.Rod.transform.position).magnitude, 3);
             Assert.Equal(0.075f, crankRod.Crank.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
             Assert.Equal(0.195f, crankRod.Rod.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
         }

@@ -118,9 +118,9 @@ namespace Tests
             Assert.False(Play.Object("ExerciceFaceVE").activeSelf);
             Assert.False(Play.Object("BackendVE").activeSelf);
             play.Do("wait 0.8");
-            Assert.InRange(Play.Object("Cube").transform.eulerAngles.z, 40f, 50f);
+            Assert.InRange(Play.Object("Cube").transform.rotation.eulerAngles.z, 40f, 50f);
             play.Do("wait 1.2");
-            Assert.Equal(90f, Play.Object("Cube").transform.eulerAngles.z, 2);
+            Assert.Equal(90f, Play.Object("Cube").transform.rotation.eulerAngles.z, 2);
 
             play.Do("send FaceBielleManivelle hideElements", "wait 0.1", "send ExerciceBielleManivelle Complete", "wait 0.1");
             Assert.Equal(new Color(1.0f, 0.208f, 0.0f).g, Emissive("FaceBielleManivelle").g);

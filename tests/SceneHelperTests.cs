@@ -48,7 +48,7 @@ namespace Tests
             play.Do("wait 0.5");
             Assert.Equal(held, floating.rotation);
             play.Touch("BoutonRedresser/Bouton");
-            Assert.Equal(Vector3.zero, floating.eulerAngles);
+            Assert.Equal(Vector3.zero, floating.rotation.eulerAngles);
         }
 
         [Fact]

@@ -8,12 +8,9 @@ public class SteamVR_TrackedObject : MonoBehaviour
 {
     public enum EIndex
     {
-        None = -1,
-        Hmd = 0,
+        Hmd,
         Device1,
-        Device2,
-        Device3,
-        Device4
+        Device2
     }
 
     public EIndex index;
@@ -58,14 +55,10 @@ namespace Valve.VR
 
     public enum EVRTrackedCameraFrameType
     {
-        Distorted = 0,
-        Undistorted = 1,
-        MaximumUndistorted = 2
+        Distorted
     }
 
     public struct TrackedDevicePose_t
     {
-        public bool bPoseIsValid;
-        public bool bDeviceIsConnected;
     }
 }

@@ -21,8 +21,8 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         static bool loaded;
 
-        public static int FrameCount { get; private set; }
-        public static float Time => FrameCount * Step;
+        static int FrameCount { get; set; }
+        internal static float Time => FrameCount * Step;
         public static IReadOnlyList<GameObject> Objects => objects;
 
         /// <summary>Forgets the scene, so that a new one can be built and loaded.</summary>
@@ -166,7 +166,7 @@ namespace UnityEngine
         /// Calls a message by name, whatever its access, on the behaviour's type or the nearest
         /// base type that declares it. An exception is logged, and the frame goes on.
         /// </summary>
-        public static void Send(MonoBehaviour b, string message, object argument = null)
+        internal static void Send(MonoBehaviour b, string message, object argument = null)
         {
             Type type = b.GetType();
             if (!methods.TryGetValue((type, message), out MethodInfo method))

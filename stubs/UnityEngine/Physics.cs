@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger = true;
     }
 
     public class BoxCollider : Collider
@@ -53,6 +52,5 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public RigidbodyConstraints constraints;
-        public bool isKinematic = true;
     }
 }

@@ -221,14 +221,12 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public readonly int depth;
         bool created;
 
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
             name = "RenderTexture";
         }
 

@@ -4,13 +4,11 @@ namespace UnityEngine.Video
 {
     public enum VideoSource
     {
-        VideoClip,
-        Url
+        VideoClip
     }
 
     public enum VideoRenderMode
     {
-        CameraFarPlane,
         RenderTexture
     }
 
