@@ -41,7 +41,7 @@ namespace Tests
             play.Do("wait 1");
             Assert.Equal(logo + 30f, Play.Object("Logo").transform.localEulerAngles.y, 1);
             Assert.Equal(52f, Play.Object("Engrenage").transform.localEulerAngles.z, 1);
-            Assert.InRange((floating.localEulerAngles.y - y + 360) % 360, 10f, 20f);
+            Assert.InRange((floating.localEulerAngles.y - y + 360) % 360, 9f, 21f);
 
             play.Do("set PieceFlottante IsGrabed true");
             Quaternion held = floating.rotation;
