@@ -107,7 +107,7 @@ public class CatchMe : MonoBehaviour
         else if (m_other.CompareTag("Rotable"))
         {
             // The target angle is the negated controller roll plus the offset taken at grab. It
-            // wraps by 359. Example: 370 becomes 11, and -5 becomes 354.
+            // wraps by one turn. Example: 370 becomes 10, and -5 becomes 355.
             if (SteamVR_TrackedControllerScript.triggerPressed)
             {
                 int parentAngle = -(int)transform.parent.localEulerAngles.z;
@@ -115,9 +115,9 @@ public class CatchMe : MonoBehaviour
                 float angleZ = parentAngle + deltaRotationAngleZ;
 
                 if (angleZ > 359)
-                    angleZ -= 359;
+                    angleZ -= 360;
                 if (angleZ < 0)
-                    angleZ += 359;
+                    angleZ += 360;
                 m_other.transform.localEulerAngles = new Vector3(0f, 0f, angleZ);
             }
             else

@@ -32,11 +32,11 @@ namespace Tests
             Do("hand " + side + " to " + path, "wait 0.1", "hand " + side + " by 0 0 -0.4", "wait 0.1");
         }
 
-        /// <summary>The hand grabs the object's dial and rolls from 90 to 90 - degrees.</summary>
+        /// <summary>The hand grabs the object's dial and rolls clockwise by that many degrees.</summary>
         public void Turn(string path, int degrees, string side = "right")
         {
-            Do("hand " + side + " to " + path, "hand " + side + " roll 90", "wait 0.1", "trigger " + side + " on",
-                "hand " + side + " roll " + (90 - degrees), "wait 0.1", "trigger " + side + " off", "hand " + side + " by 0 0 -0.4", "wait 0.1");
+            Do("hand " + side + " to " + path, "hand " + side + " roll 0", "wait 0.1", "trigger " + side + " on",
+                "hand " + side + " roll " + -degrees, "wait 0.1", "trigger " + side + " off", "hand " + side + " by 0 0 -0.4", "wait 0.1");
         }
 
         /// <summary>The hand takes a part and lays it where the other object is.</summary>
