@@ -49,8 +49,8 @@ public class Equations : MonoBehaviour
         _ah = _r * Mathf.Sin(_theta);
         _xb = _r * Mathf.Cos(_theta) + _l*Mathf.Cos(_beta);
 
-        _vp = -_r * _rotSpeedRad * Mathf.Sin(_theta) + 0.5f * _lambda * Mathf.Sin(2*_theta);
-        _yp = _r * Mathf.Pow(_rotSpeedRad,2)* Mathf.Cos(_theta) + (1/_lambda) * Mathf.Cos(2*_theta);
+        _vp = -_r * _rotSpeedRad * (Mathf.Sin(_theta) + 1 / (2 * _lambda) * Mathf.Sin(2*_theta));
+        _yp = _r * Mathf.Pow(_rotSpeedRad,2) * (Mathf.Cos(_theta) + (1/_lambda) * Mathf.Cos(2*_theta));
     }
 
 

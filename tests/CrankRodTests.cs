@@ -120,6 +120,8 @@ namespace Tests
             Assert.EndsWith("L = ||AB|| = 210.00", Play.Text("BaseVariableDeclaration"));
             Assert.Equal("||AH|| =  45.00", Play.Text("DynamicEquation_AH"));
             Assert.StartsWith("Vp = -90.00 x 2.09(sin(0.52)", Play.Text("DynamicEquation_VitessePiston"));
+            Assert.EndsWith("= -129.23 mm/s", Play.Text("DynamicEquation_VitessePiston"));
+            Assert.EndsWith("= 426.49 mm/s²", Play.Text("DynamicEquation_AccelerationPiston"));
         }
 
         [Fact]
