@@ -57,7 +57,7 @@ namespace UnityEngine
             phase("Update");
             runStarts();
             foreach (Coroutine c in coroutines.ToArray())
-                if (!c.done && c.ready())
+                if (!c.done && waited(c))
                     advance(c);
             coroutines.RemoveAll(c => c.done);
             phase("LateUpdate");
@@ -124,9 +124,11 @@ namespace UnityEngine
             {
                 behaviours.Remove(b);
                 b.started = false;
-                coroutines.ForEach(c => c.done |= c.owner == b);
+                stopCoroutines(b);
             }
         }
+
+        static void stopCoroutines(MonoBehaviour owner) => coroutines.ForEach(c => c.done |= c.owner == owner);
 
         internal static void ActivationChanged(GameObject root, bool nowActive)
         {
@@ -142,7 +144,7 @@ namespace UnityEngine
                 {
                     if (b.enabled)
                         Send(b, "OnDisable");
-                    coroutines.ForEach(c => c.done |= c.owner == b);
+                    stopCoroutines(b);
                 }
             }
         }
@@ -243,7 +245,7 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Waited(Coroutine c)
+        static bool waited(Coroutine c)
         {
             if (FrameCount <= c.yieldedFrame)
                 return false;

@@ -198,8 +198,6 @@ namespace UnityEngine
         internal object waitFor;
         internal int yieldedFrame;
         internal float resumeAt;
-
-        internal bool ready() => Host.Waited(this);
     }
 
     public class YieldInstruction
