@@ -101,6 +101,7 @@ namespace Example
 
             var group = holoPanel("Onglets", area, 0, 0.5f).AddComponent<InterfaceGroup>();
             group.Background = group.transform.Find("Interface_Holographique_BACKGROUND").GetComponent<MeshRenderer>();
+            group.MaterialToChange = group.Background.gameObject;
             for (int i = 1; i <= 2; i++)
             {
                 group.Tabs.Add(obj("Onglet" + i, group.gameObject));
@@ -574,6 +575,8 @@ namespace Example
             sheet.AngleValueText = text("AngleValue", data, 0, -0.15f, 0);
 
             var unit = calque("BoutonAngles", data, 0.5f, -0.15f, 0);
+            unit.UseDefaultActiveColor = false;
+            unit.ActiveColor = new Color(1f, 0.6f, 0.2f);
             var switcher = obj("SwitchAngles", data).AddComponent<switchAngles>();
             switcher.DataTable = sheet;
             switcher.btn = unit.transform.Find("btn").gameObject;

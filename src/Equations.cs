@@ -40,9 +40,9 @@ public class Equations : MonoBehaviour
             _theta = Mathf.PI - (_theta - Mathf.PI);
         }
 
-        // Acos takes 1 - R/(4L)(1 - cos 2θ); with R = 50 and L = 200 at θ = 90 degrees that is 1 -
-        // 0.0625*2 = 0.875.
-        _alpha = Mathf.Abs(Mathf.PI - _theta - Mathf.Acos(1- (_r / (4*_l)) * (1 - Mathf.Cos(2 * _theta))));
+        // Acos takes 1 - R²/(4L²)(1 - cos 2θ); with R = 50 and L = 200 at θ = 90 degrees that is 1 -
+        // 0.015625*2 = 0.96875.
+        _alpha = Mathf.Abs(Mathf.PI - _theta - Mathf.Acos(1- (_r * _r / (4*_l*_l)) * (1 - Mathf.Cos(2 * _theta))));
         // The three angles of the triangle add up to pi.
         _beta = Mathf.PI - (_theta + _alpha);
 

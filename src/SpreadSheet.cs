@@ -31,9 +31,9 @@ public class SpreadSheet : MonoBehaviour
             var rodLength = kin.CrankRod.RodLength * 1000;
             var crankLength = kin.CrankRod.CrankLength * 1000;
             var theta = kin.GetThetaTableValueAt(i);
-            // Beta comes from cos(2θ) and the crank/rod ratio, both lengths in mm so the ratio is
-            // unit-free; with crank equal to rod and θ = 90°, beta is acos(1 - 0.5) = 60°.
-            var beta = Mathf.Acos(1 - crankLength / (4 * rodLength) * (1 - Mathf.Cos(2 * theta)));
+            // Beta comes from cos(2θ) and the square of the crank/rod ratio, both lengths in mm so the
+            // ratio is unit-free; with crank equal to rod and θ = 90°, beta is acos(1 - 0.5) = 60°.
+            var beta = Mathf.Acos(1 - crankLength * crankLength / (4 * rodLength * rodLength) * (1 - Mathf.Cos(2 * theta)));
 
             // Calcul en degré (pour le moment)
             var alphaValue = 57.29578f * kin.GetThetaTableValueAt(i);

@@ -28,7 +28,7 @@ public class TTSpeach : MonoBehaviour
     {
         voice = new SpVoiceClass();
         voice.Volume = 100;
-        voice.Rate = 1;
+        voice.Rate = voiceRate;
 
         intro = loadXMLStandalone("01_Introduction.txt");
         bielleManivelle = loadXMLStandalone("02_Exercice BielleManivelle.txt");

@@ -105,6 +105,7 @@ namespace Tests
             Assert.Equal("36", Play.Text("Tableau/Theta/Row1"));
             play.Touch("BoutonAngles/btn");
             Assert.Equal("angles (Rad)", Play.Text("AngleValue"));
+            Assert.Equal(new Color(1f, 0.6f, 0.2f), Play.Get<MeshRenderer>("BoutonAngles/Quad").sharedMaterial.GetColor("_EmissionColor"));
             Assert.Equal("0.6", Play.Text("Tableau/Theta/Row1"));
             play.Touch("BoutonAngles/btn");
             Assert.Equal("angles (Deg)", Play.Text("AngleValue"));
@@ -122,6 +123,38 @@ namespace Tests
             Assert.StartsWith("Vp = -90.00 x 2.09(sin(0.52)", Play.Text("DynamicEquation_VitessePiston"));
             Assert.EndsWith("= -129.23 mm/s", Play.Text("DynamicEquation_VitessePiston"));
             Assert.EndsWith("= 426.49 mm/s²", Play.Text("DynamicEquation_AccelerationPiston"));
+        }
+
+        [Fact]
+        public void PanelAndTableAgreeWithTheRodAtTheSameCrankAngle()
+        {
+            play.Do("set CrankRod IsRotationAutomatic false", "set InputCrankAngle limiteDAngle 1");
+            play.Turn("InputCrankAngle/Btn", 72);
+            Assert.Equal("72", Play.Text("Tableau/Theta/Row2"));
+            Vector3 rod = crankRod.Rod.EndPart.position - crankRod.Rod.transform.position;
+            float beta = System.MathF.Atan2(Mathf.Abs(rod.z), Mathf.Abs(rod.x)) * Mathf.Rad2Deg;
+            Assert.InRange(float.Parse(Play.Text("Tableau/Beta/Row2")) - beta, -1f, 1f);
+            Assert.InRange(Last("DynamicEquation_CosBeta") - Mathf.Cos(beta * Mathf.Deg2Rad), -0.01f, 0.01f);
+
+            var kinematic = Play.Get<Kinematic>("DataInterface");
+            kinematic.UpdateTables(DataUpdateType.SpreadSheet);
+            Assert.InRange(Last("DynamicEquation_VitessePiston") - kinematic.GetSpeedTableValueAt(2), -0.5f, 0.5f);
+            Assert.InRange(Last("DynamicEquation_AccelerationPiston") - kinematic.GetAccelerationTableValueAt(2), -0.5f, 0.5f);
+        }
+
+        /// <summary>The value after a panel's last "= ", its unit left out.</summary>
+        static float Last(string path)
+        {
+            string text = Play.Text(path);
+            return float.Parse(text.Substring(text.LastIndexOf("= ") + 2).Split(' ')[0]);
+        }
+
+        [Fact]
+        public void DialTurnedBackPastZeroWrapsByAWholeTurn()
+        {
+            play.Do("set CrankRod IsRotationAutomatic false");
+            play.Turn("InputCrankAngle/Btn", -10);
+            Assert.Equal(350f, crankRod.CrankAngle);
         }
 
         [Fact]

@@ -73,10 +73,14 @@ namespace Tests
         }
 
         [Fact]
-        public void TabTriggerShowsItsTabAloneWithItsTexture()
+        public void TabGroupGlowsWhenTouchedAndItsTriggersShowOneTabWithItsTexture()
         {
             var background = Play.Get<MeshRenderer>("Onglets/Interface_Holographique_BACKGROUND");
             Assert.Equal("TextureOnglet1", background.sharedMaterial.mainTexture.name);
+            play.Do("hand right to Onglets 0.2 0 0", "wait 0.1");
+            Assert.Equal(0.65f, Emission("Onglets/Interface_Holographique_BACKGROUND").g, 4);
+            play.Do("hand right by 0 0 -0.4", "wait 0.1");
+            Assert.Equal(0.5f, Emission("Onglets/Interface_Holographique_BACKGROUND").g, 4);
             play.Touch("TabTrigger2");
             Assert.False(Play.Object("Onglet1").activeSelf);
             Assert.True(Play.Object("Onglet2").activeSelf);

@@ -49,7 +49,7 @@ namespace Tests
         public void NarratorSaysItsTextsOnItsButtonsAndStops()
         {
             play.Touch("BoutonIntro/Bouton");
-            Assert.Contains("[voice, rate 1, volume 100] Bienvenue dans l'espace de travaux dirigés.", said.ToString());
+            Assert.Contains("[voice, rate 2, volume 100] Bienvenue dans l'espace de travaux dirigés.", said.ToString());
             play.Touch("BoutonExercice/Bouton");
             Assert.Contains("] Réglez la longueur de la manivelle", said.ToString());
             play.Touch("BoutonStop/Bouton");

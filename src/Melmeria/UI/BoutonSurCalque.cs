@@ -122,13 +122,12 @@ namespace Melmeria.UI
                 // Given in 0 to 255 units; the divisions below scale it to 0 to 1, e.g. 255
                 // becomes 1 and 13 about 0.05.
                 ActiveColor = new Color(13, 255, 115, 255);
-            }
 
-            // Runs for custom colours too, so an inspector ActiveColor is divided by 255 as well.
-            ActiveColor.r /= 255;
-            ActiveColor.g /= 255;
-            ActiveColor.b /= 255;
-            ActiveColor.a /= 255;
+                ActiveColor.r /= 255;
+                ActiveColor.g /= 255;
+                ActiveColor.b /= 255;
+                ActiveColor.a /= 255;
+            }
 
         }
 

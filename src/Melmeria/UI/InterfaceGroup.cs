@@ -49,9 +49,9 @@ namespace Melmeria.UI
 
 
         // Start is called before the first frame update
-        void Start()
+        protected override void Start()
         {
-            this.SetCollidersPosition();
+            base.Start();
             // Opens the first tab after the colliders are placed.
             this.CurrentTab = 1;
         }

@@ -61,7 +61,7 @@ namespace Melmeria.UI
         /// Colliders are placed before anything else. The emission color is read before setColor
         /// writes over it, so originalColor keeps the authored value.
         /// </summary>
-        private void Start()
+        protected virtual void Start()
         {
             SetCollidersPosition();
             // .material gives this renderer its own material instance, so the glow does not change
