@@ -39,20 +39,24 @@ namespace Tests
             Assert.Equal(0.195f, crankRod.Rod.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
         }
 
+        /// <summary>The hand drags the crank's length slider 3 cm to the left.</summary>
+        void shortenTheCrank()
+        {
+            play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by -0.03 0 0", "wait 0.1", "trigger right off", "wait 0.1");
+        }
+
         [Fact]
         public void DraggingTheSliderSetsTheCrankLength()
         {
-            play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by -0.03 0 0", "wait 0.1", "trigger right off", "wait 0.1");
+            shortenTheCrank();
             Assert.Equal(0.06f, crankRod.CrankLength, 4);
             Assert.Equal("Manivelle 60 mm", Play.Text("InputCrankLength/texte"));
             Assert.Equal(0.045f, crankRod.Crank.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
-            Assert.Equal(0.147f, Commands_Find("Course/Min").localPosition.x, 4);
-            Assert.Equal(0.267f, Commands_Find("Course/Max").localPosition.x, 4);
+            Assert.Equal(0.147f, Play.Object("Course/Min").transform.localPosition.x, 4);
+            Assert.Equal(0.267f, Play.Object("Course/Max").transform.localPosition.x, 4);
             Assert.EndsWith(" mm", Play.Text("GapSize"));
             Assert.Equal(120f, float.Parse(Play.Text("GapSize").Replace(" mm", "")), 3);
         }
-
-        static Transform Commands_Find(string path) => Example.Commands.Find(path).transform;
 
         [Fact]
         public void DialsSetTheAnglesWithoutAutomaticRotationAndPlayPauseStopsTheTurning()
@@ -76,7 +80,7 @@ namespace Tests
             float stopped = crankRod.CrankAngle;
             play.Do("wait 0.5");
             Assert.Equal(stopped, crankRod.CrankAngle);
-            Assert.True(Example.Commands.Find("BoutonPlayPause/Play").activeSelf);
+            Assert.True(Play.Object("BoutonPlayPause/Play").activeSelf);
             play.Touch("BoutonPlayPause");
             play.Do("wait 0.5");
             Assert.InRange(crankRod.CrankAngle - stopped, 60f, 90f);
@@ -90,7 +94,7 @@ namespace Tests
             Assert.Equal(kinematic.LinePoints, line.positionCount);
             Assert.Equal(300f / ((300 + 120) / 0.5f), line.GetPosition(0).y, 3);
             Assert.Equal(1f, line.GetPosition(line.positionCount - 1).x, 4);
-            play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by -0.03 0 0", "wait 0.1", "trigger right off", "wait 0.1");
+            shortenTheCrank();
             Assert.Equal(270f / ((270 + 150) / 0.5f), line.GetPosition(0).y, 3);
             kinematic.UpdateTables(DataUpdateType.Line);
             Assert.Equal(kinematic.GetSpeedTableValueAt(10) / ((kinematic.GetMaxSpeed() + Mathf.Abs(kinematic.GetMinSpeed())) / 0.5f), Play.Get<LineRenderer>("SpeedLine").GetPosition(10).y, 4);
@@ -167,9 +171,9 @@ namespace Tests
             Assert.Equal(60f / 360 - 0.01f, o.fillAmount, 4);
             Assert.Equal(Mathf.Abs(180 - crankRod.RodAngle) / 360, a.fillAmount, 4);
             Assert.Equal(0.5f - o.fillAmount - a.fillAmount, Play.Get<Image>("RepresentationAngleTroisieme").fillAmount, 4);
-            Vector3 pointA = Commands_Find("CrankRod/A").localPosition;
+            Vector3 pointA = Play.Object("CrankRod/A").transform.localPosition;
             Play.Near(new Vector3(0.045f, 0, -0.0779f), pointA);
-            Play.Near(new Vector3(pointA.x, 0, 0), Commands_Find("CrankRod/H").localPosition);
+            Play.Near(new Vector3(pointA.x, 0, 0), Play.Object("CrankRod/H").transform.localPosition);
         }
     }
 }
