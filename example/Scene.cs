@@ -166,7 +166,7 @@ namespace Example
             collider(floating, 0.03f);
             floating.AddComponent<Rigidbody>();
             var spin = floating.AddComponent<randomRotation>();
-            button("BoutonRedresser", area, -0.8f, -0.3f, 0).OnActive.AddListener(spin.ResetRotation);
+            button("BoutonRedresser", area, -0.8f, -0.3f, 0, 0.5f).OnActive.AddListener(spin.ResetRotation);
 
             obj("Etiquette", area, -0.5f, 1, 0).AddComponent<lookAt>().objectToLook = headset;
             var plus = obj("EtiquettePlus", area, -0.3f, 1, 0).AddComponent<LookAtPlus>();
@@ -473,8 +473,10 @@ namespace Example
             course.Max = obj("Max", course.gameObject);
             course.GapSize = text("GapSize", course.gameObject, 0.2f, -0.02f, 0);
 
-            crankRod.InputCrankLength = slider("InputCrankLength", station, -0.4f, -0.2f, -0.3f, 0.09f, 0, 0.162f, "Manivelle");
-            crankRod.InputRodLength = slider("InputRodLength", station, -0.4f, -0.3f, -0.3f, 0.07333f, 0.1f, 0.343f, "Bielle");
+            // The crank starts at 20 mm and loads at 90; the rod's minimum follows the crank + 50 mm and it loads at 210.
+            crankRod.InputCrankLength = slider("InputCrankLength", station, -0.4f, -0.2f, -0.3f, 0.0799f, 0.02f, 0.162f, "Manivelle");
+            crankRod.InputRodLength = slider("InputRodLength", station, -0.4f, -0.3f, -0.3f, 0.05586f, 0.14f, 0.343f, "Bielle");
+            crankRod.InputRodLength.sliderLimiteMin = crankRod.InputCrankLength;
             crankRod.InputCrankAngle = dial("InputCrankAngle", station, -0.05f, -0.2f, crankRod, Curseur_circulaire.BM.Manivelle);
             crankRod.InputRodAngle = dial("InputRodAngle", station, -0.05f, -0.3f, crankRod, Curseur_circulaire.BM.Bielle);
 

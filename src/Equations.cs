@@ -103,7 +103,7 @@ public class Equations : MonoBehaviour
                                 "         = "+_xb.ToString("f2");
 
         Intro.text = addDot("θ")+" = We = cte = "+ _rotSpeedRad.ToString("f2")+"/s";
-        Equation_VitessePiston.text = "Vp = " + addDot("Xb") +" = -R"+ addDot("θ") + "sin(" + thetaColored + ") + " + stringFrac(" 1  ", "2" + lambdaColored,"-0.05") + " sin(2" + thetaColored + "))";
+        Equation_VitessePiston.text = "Vp = " + addDot("Xb") +" = -R"+ addDot("θ") + "(sin(" + thetaColored + ") + " + stringFrac(" 1  ", "2" + lambdaColored,"-0.05") + " sin(2" + thetaColored + "))";
         DynamicEquation_VitessePiston.text = "Vp = "+(- _r).ToString("f2")+ " x "+ _rotSpeedRad.ToString("f2") + "(sin(" + _theta.ToString("f2") + ") + " + stringFrac(" 1  ", "2" + lambdaColored, "-0.05") +
                                              " sin(" + (2*_theta).ToString("f2") + ")) \n"+
                                              "     = " + _vp.ToString("f2")+" mm/s";

@@ -40,8 +40,10 @@ public class TTSpeach : MonoBehaviour
     }
     public void stop()
     {
-        // After this, voice is null, so speak must not be called again.
+        // The paused voice is left for a fresh one, so the narrator can speak and stop again.
         voice.Pause();
-        voice = null;
+        voice = new SpVoiceClass();
+        voice.Volume = 100;
+        voice.Rate = voiceRate;
     }
 }

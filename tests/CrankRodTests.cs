@@ -52,8 +52,8 @@ namespace Tests
             Assert.Equal(0.06f, crankRod.CrankLength, 4);
             Assert.Equal("Manivelle 60 mm", Play.Text("InputCrankLength/texte"));
             Assert.Equal(0.045f, crankRod.Crank.MiddlePart.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 4);
-            Assert.Equal(0.147f, Play.Object("Course/Min").transform.localPosition.x, 4);
-            Assert.Equal(0.267f, Play.Object("Course/Max").transform.localPosition.x, 4);
+            Assert.Equal(0.127f, Play.Object("Course/Min").transform.localPosition.x, 4);
+            Assert.Equal(0.247f, Play.Object("Course/Max").transform.localPosition.x, 4);
             Assert.EndsWith(" mm", Play.Text("GapSize"));
             Assert.Equal(120f, float.Parse(Play.Text("GapSize").Replace(" mm", "")), 3);
         }
@@ -87,6 +87,16 @@ namespace Tests
         }
 
         [Fact]
+        public void RodSliderStopsFiftyMillimetresAboveTheLongestCrank()
+        {
+            play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by 0.2 0 0", "wait 0.1", "trigger right off", "hand right by 0 0 -0.4",
+                "hand left to InputRodLength/Slider", "wait 0.1", "trigger left on", "hand left by -0.3 0 0", "wait 0.1", "trigger left off", "wait 0.1");
+            Assert.Equal(0.16f, crankRod.CrankLength, 4);
+            Assert.Equal(0.21f, crankRod.RodLength, 4);
+            Assert.False(float.IsNaN(crankRod.Rod.EndPart.position.x));
+        }
+
+        [Fact]
         public void GraphIsRedrawnWhenTheLengthChanges()
         {
             var line = Play.Get<LineRenderer>("MovementLine");
@@ -95,7 +105,7 @@ namespace Tests
             Assert.Equal(300f / ((300 + 120) / 0.5f), line.GetPosition(0).y, 3);
             Assert.Equal(1f, line.GetPosition(line.positionCount - 1).x, 4);
             shortenTheCrank();
-            Assert.Equal(270f / ((270 + 150) / 0.5f), line.GetPosition(0).y, 3);
+            Assert.Equal(250f / ((250 + 130) / 0.5f), line.GetPosition(0).y, 3);
             kinematic.UpdateTables(DataUpdateType.Line);
             Assert.Equal(kinematic.GetSpeedTableValueAt(10) / ((kinematic.GetMaxSpeed() + Mathf.Abs(kinematic.GetMinSpeed())) / 0.5f), Play.Get<LineRenderer>("SpeedLine").GetPosition(10).y, 4);
         }

@@ -41,13 +41,14 @@ namespace Tests
             play.Do("send FaceBielleManivelle hideElements", "wait 1.1");
             Assert.Equal(0.15f, Play.Object("PointMin").transform.localPosition.x, 3);
             Assert.Equal(0.35f, Play.Object("PointMax").transform.localPosition.x, 3);
-            play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by 0.01 0 0", "wait 0.1", "trigger right off", "hand right by 0 0 -0.4",
-                "hand left to InputRodLength/Slider", "wait 0.1", "trigger left on", "hand left by 0.02 0 0", "wait 0.1", "trigger left off", "hand left by 0 0 -0.4", "wait 6");
+            play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by 0.0114 0 0", "wait 0.1", "trigger right off", "hand right by 0 0 -0.4",
+                "hand left to InputRodLength/Slider", "wait 0.1", "trigger left on", "hand left by 0.0197 0 0", "wait 0.1", "trigger left off", "hand left by 0 0 -0.4", "wait 6");
             Assert.Equal(0.24f, Play.Get<Melmeria.Crankrod.CrankRod>("CrankRod").RodLength, 4);
-            Assert.True(Play.Object("SuivantBM").activeSelf);
+            Assert.False(Play.Object("SuivantBM").activeSelf);
             Assert.False(Play.Get<Checkbox>("EtapeLongueurs/Checkbox").State);
 
-            play.Do("hand left to InputRodLength/Slider", "wait 0.1", "trigger left on", "hand left by 0.00667 0 0", "wait 0.1", "trigger left off", "hand left by 0 0 -0.4", "wait 6");
+            play.Do("hand left to InputRodLength/Slider", "wait 0.1", "trigger left on", "hand left by 0.0084 0 0", "wait 0.1", "trigger left off", "hand left by 0 0 -0.4", "wait 6");
+            Assert.True(Play.Object("SuivantBM").activeSelf);
             Assert.True(Play.Get<Checkbox>("EtapeLongueurs/Checkbox").State);
             Assert.True(Play.Get<CrankRodStep>("EtapeLongueurs").Completed);
 

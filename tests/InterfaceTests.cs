@@ -16,17 +16,18 @@ namespace Tests
         [Fact]
         public void BoutonTogglesOnEachTouchAndPulsesTheHand()
         {
+            play.Do("send FaceBielleManivelle hideElements", "wait 0.1");
             int pulses = Pulses("right");
-            play.Touch("BoutonRedresser/Bouton");
-            var bouton = Play.Get<Bouton>("BoutonRedresser/Bouton");
+            play.Touch("BoutonScara/Bouton");
+            var bouton = Play.Get<Bouton>("BoutonScara/Bouton");
             Assert.True(bouton.IsActive);
-            Assert.False(Play.Get<MeshRenderer>("BoutonRedresser/Bouton").enabled);
-            Assert.Equal(new Color(0.1f, 1f, 0.45f).g, Emission("BoutonRedresser/Quad").g);
+            Assert.False(Play.Get<MeshRenderer>("BoutonScara/Bouton").enabled);
+            Assert.Equal(new Color(0.1f, 1f, 0.45f).g, Emission("BoutonScara/Quad").g);
             Assert.Equal(pulses + 1, Pulses("right"));
-            play.Touch("BoutonRedresser/Bouton");
+            play.Touch("BoutonScara/Bouton");
             Assert.False(bouton.IsActive);
-            Assert.True(Play.Get<MeshRenderer>("BoutonRedresser/Bouton").enabled);
-            Assert.Equal(new Color(0.2f, 0.6f, 1f).g, Emission("BoutonRedresser/Quad").g);
+            Assert.True(Play.Get<MeshRenderer>("BoutonScara/Bouton").enabled);
+            Assert.Equal(new Color(0.2f, 0.6f, 1f).g, Emission("BoutonScara/Quad").g);
         }
 
         [Fact]

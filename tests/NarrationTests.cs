@@ -54,6 +54,10 @@ namespace Tests
             Assert.Contains("] Réglez la longueur de la manivelle", said.ToString());
             play.Touch("BoutonStop/Bouton");
             Assert.EndsWith("[voice] stopped" + Environment.NewLine, said.ToString());
+            play.Do("wait 0.5");
+            play.Touch("BoutonIntro/Bouton");
+            string afterStop = said.ToString().Substring(said.ToString().LastIndexOf("[voice] stopped"));
+            Assert.Contains("[voice, rate 2, volume 100] Bienvenue dans", afterStop);
         }
 
         [Fact]

@@ -49,6 +49,10 @@ namespace Tests
             Assert.Equal(held, floating.rotation);
             play.Touch("BoutonRedresser/Bouton");
             Assert.Equal(Vector3.zero, floating.rotation.eulerAngles);
+            play.Do("set PieceFlottante IsGrabed false", "wait 0.6", "set PieceFlottante IsGrabed true");
+            Assert.NotEqual(Vector3.zero, floating.rotation.eulerAngles);
+            play.Touch("BoutonRedresser/Bouton");
+            Assert.Equal(Vector3.zero, floating.rotation.eulerAngles);
         }
 
         [Fact]

@@ -38,11 +38,12 @@ namespace Melmeria.Exercices
             else
                 timer = 0.0f;
 
-            // The next-step button is shown after the check, whether the lengths matched or not.
+            // The next-step button is shown only when the lengths matched; a failed check runs
+            // again while both markers stay lit.
             if (timer > 2 && !Succes)
             {
-                 CheckSucces(null);
-                btnToNextStep.SetActive(true);
+                if (CheckSucces(null))
+                    btnToNextStep.SetActive(true);
                 timerStarted = false;
                 timer = 0.0f;
             }
