@@ -24,11 +24,15 @@ public class TTSpeach : MonoBehaviour
         string result = reader.ReadToEnd();
         return result;
     }
-    void Awake()
+    void newVoice()
     {
         voice = new SpVoiceClass();
         voice.Volume = 100;
         voice.Rate = voiceRate;
+    }
+    void Awake()
+    {
+        newVoice();
 
         intro = loadXMLStandalone("01_Introduction.txt");
         bielleManivelle = loadXMLStandalone("02_Exercice BielleManivelle.txt");
@@ -42,8 +46,6 @@ public class TTSpeach : MonoBehaviour
     {
         // The paused voice is left for a fresh one, so the narrator can speak and stop again.
         voice.Pause();
-        voice = new SpVoiceClass();
-        voice.Volume = 100;
-        voice.Rate = voiceRate;
+        newVoice();
     }
 }
