@@ -171,7 +171,7 @@ namespace Example
                 foreach (FieldInfo f in t.GetFields(flags).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
                     if (plain(f.FieldType))
                         yield return f.Name + " " + format(f.GetValue(c));
-                foreach (PropertyInfo p in t.GetProperties(flags).Where(p => p.GetMethod != null && p.GetMethod.IsPublic && p.GetIndexParameters().Length == 0 && p.Name != "material" && p.Name != "mesh"))
+                foreach (PropertyInfo p in t.GetProperties(flags).Where(p => p.GetMethod != null && p.GetMethod.IsPublic && p.GetIndexParameters().Length == 0 && p.Name != "material" && p.Name != "fontMaterial" && p.Name != "mesh"))
                 {
                     if (!plain(p.PropertyType))
                         continue;

@@ -305,6 +305,8 @@ namespace Example
             }
             quiz.WrongAnswerText = text("Verdict", panel, 0, -0.12f, 0).gameObject;
             button("QuizSuivant", panel, 0.15f, -0.18f, 0).OnTrigger.AddListener(quiz.NextQuestion);
+            // Hidden until the exercise opens the quiz.
+            panel.SetActive(false);
             return quiz;
         }
 

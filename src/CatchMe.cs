@@ -58,8 +58,8 @@ public class CatchMe : MonoBehaviour
         if (m_other.CompareTag("Grabbable"))
         {
             // Parents are compared by name, so the object is reparented once, not again on every
-            // held frame.
-            if (SteamVR_TrackedControllerScript.triggerPressed && m_other.transform.parent.name != transform.name)
+            // held frame. An object at the scene's root has no parent yet.
+            if (SteamVR_TrackedControllerScript.triggerPressed && (m_other.transform.parent == null || m_other.transform.parent.name != transform.name))
             {
                 OriginalParent = m_other.transform.parent;
                 m_other.transform.SetParent(transform);
@@ -89,7 +89,8 @@ public class CatchMe : MonoBehaviour
         else if (m_other.CompareTag("Slidable"))
         {
             // Snaps the slider to the hand, then keeps only its local x on the rail. It stays held
-            // even after leaving the trigger, because OnTriggerExit ignores Slidable.
+            // even after leaving the trigger, because OnTriggerExit ignores Slidable while the
+            // trigger holds it.
             if (SteamVR_TrackedControllerScript.triggerPressed)
             {
                 m_other.transform.position = transform.position;
@@ -171,7 +172,8 @@ public class CatchMe : MonoBehaviour
         if (m_other != other)
             return;
 
-        if (other.CompareTag("Slidable"))
+        // A slider only touched, without the trigger, is let go.
+        if (other.CompareTag("Slidable") && (SliderGrabed || SteamVR_TrackedControllerScript.triggerPressed))
             return;
 
         if (m_other.GetComponent<InteractiblePart>() != null)

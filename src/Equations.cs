@@ -50,7 +50,7 @@ public class Equations : MonoBehaviour
         _xb = _r * Mathf.Cos(_theta) + _l*Mathf.Cos(_beta);
 
         _vp = -_r * _rotSpeedRad * (Mathf.Sin(_theta) + 1 / (2 * _lambda) * Mathf.Sin(2*_theta));
-        _yp = _r * Mathf.Pow(_rotSpeedRad,2) * (Mathf.Cos(_theta) + (1/_lambda) * Mathf.Cos(2*_theta));
+        _yp = -_r * Mathf.Pow(_rotSpeedRad,2) * (Mathf.Cos(_theta) + (1/_lambda) * Mathf.Cos(2*_theta));
     }
 
 
@@ -108,8 +108,8 @@ public class Equations : MonoBehaviour
                                              " sin(" + (2*_theta).ToString("f2") + ")) \n"+
                                              "     = " + _vp.ToString("f2")+" mm/s";
 
-        Equation_AccelerationPiston.text = "Yp = <voffset=0.005>¨<space=-0.018m><voffset=-0>Xb</voffset></voffset> = R" + addDot("θ") + "²(cos(" + thetaColored + ") + " + stringFrac(" 1 ", lambdaColored,"-0.03") + " cos(2" + thetaColored + "))";
-        DynamicEquation_AccelerationPiston.text = "Yp = "+ _r + " x " + _rotSpeedRad.ToString("f2") + "²(cos(" + _theta.ToString("f2") + ") + " + stringFrac("  1  ", _lambda.ToString("f2"), "-0.065") + "cos(" + (2*_theta).ToString("f2") + "))" +
+        Equation_AccelerationPiston.text = "Yp = <voffset=0.005>¨<space=-0.018m><voffset=-0>Xb</voffset></voffset> = -R" + addDot("θ") + "²(cos(" + thetaColored + ") + " + stringFrac(" 1 ", lambdaColored,"-0.03") + " cos(2" + thetaColored + "))";
+        DynamicEquation_AccelerationPiston.text = "Yp = "+ (-_r) + " x " + _rotSpeedRad.ToString("f2") + "²(cos(" + _theta.ToString("f2") + ") + " + stringFrac("  1  ", _lambda.ToString("f2"), "-0.065") + "cos(" + (2*_theta).ToString("f2") + "))" +
                                                 "\n     = "+ _yp.ToString("f2")+" mm/s²";
     }
 

@@ -10,7 +10,8 @@ public class Kinematic : MonoBehaviour
     public CrankRod CrankRod;
 
     /// <summary>
-    /// Sample count for the line graph. The spreadsheet always uses 10.
+    /// Steps in one turn for the line graph, whose curve has one point more. The spreadsheet
+    /// always uses 10.
     /// </summary>
     public int LinePoints = 180;
 
@@ -138,9 +139,9 @@ public class Kinematic : MonoBehaviour
         if (x == 0)
             return 0f;
         float R = CrankRod.CrankLength * 1000;
-        // Acceleration is R w squared (cos theta + cos 2theta / lambda), with w found the same way
-        // as for speed.
-        return R * Mathf.Pow(((theta[x] - theta[x - 1]) / (time[x] - time[x - 1])), 2f) * (Mathf.Cos(theta[x]) + 1 / lambda * Mathf.Cos(2 * theta[x]));
+        // Acceleration is -R w squared (cos theta + cos 2theta / lambda), the derivative of the
+        // speed, with w found the same way as for speed.
+        return -R * Mathf.Pow(((theta[x] - theta[x - 1]) / (time[x] - time[x - 1])), 2f) * (Mathf.Cos(theta[x]) + 1 / lambda * Mathf.Cos(2 * theta[x]));
     }
     private float CalculMovementAt(int x)
     {

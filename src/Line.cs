@@ -19,8 +19,9 @@ public class Line : MonoBehaviour
         // current state.
         kin.UpdateTables(DataUpdateType.Line);
         // All three renderers get the same count because drawAll draws every line and each loop
-        // runs over its renderer's positionCount.
-        SpeedLine.positionCount = MovementLine.positionCount = AccelerationLine.positionCount = kin.LinePoints;
+        // runs over its renderer's positionCount. The tables hold LinePoints + 1 samples, the
+        // last a full turn after the first.
+        SpeedLine.positionCount = MovementLine.positionCount = AccelerationLine.positionCount = kin.LinePoints + 1;
         switch (lineToShow)
         {
             case LineType.Movement:

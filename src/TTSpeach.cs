@@ -13,15 +13,16 @@ public class TTSpeach : MonoBehaviour
     SpVoice voice;
 
     /// <summary>
-    /// Reads from Application.dataPath/Resources/TTS as a plain file path, not through
-    /// Resources.Load. A missing file throws.
+    /// Reads from Application.dataPath/StreamingAssets/TTS as a plain file path, since a player
+    /// build keeps StreamingAssets as files. A missing file throws.
     /// </summary>
     string loadXMLStandalone(string fileName)
     {
-        string path = System.IO.Path.Combine("Resources/TTS", fileName);
+        string path = System.IO.Path.Combine("StreamingAssets/TTS", fileName);
         string filePath = Path.Combine(Application.dataPath, path);
         StreamReader reader = new StreamReader(filePath);
         string result = reader.ReadToEnd();
+        reader.Close();
         return result;
     }
     void newVoice()

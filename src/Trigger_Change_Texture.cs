@@ -34,11 +34,10 @@ public class Trigger_Change_Texture : MonoBehaviour
     /// <param name="other"></param>
     private void OnTriggerEnter(Collider other)
     {
-        // This is reset for any collider that enters, even one not tagged Bielle.
-        timeInTrigger = 0f;
-
         if (other.tag == "Bielle")
         {
+            // Only the rod restarts the time inside; another collider entering leaves it.
+            timeInTrigger = 0f;
             // Accessing material gives this renderer its own instance, so the change affects only
             // this object.
             gameObject.GetComponent<Renderer>().material.mainTexture = Over;

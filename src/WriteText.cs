@@ -48,6 +48,7 @@ public class WriteText : MonoBehaviour
         StreamReader r = new StreamReader(FilePath);
 
         string s = r.ReadToEnd();
+        r.Close();
 
         return s;
     }

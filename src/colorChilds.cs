@@ -23,11 +23,12 @@ public class colorChilds : MonoBehaviour {
                     enfant.GetComponent<Renderer>().material.SetColor("_EmissionColor", couleur);
                 if (enfant.GetComponent<Image>() != null)
                     enfant.GetComponent<Image>().color = couleur;
-                // Text objects also get face and glow colors on their renderer material.
+                // Text objects also get face and glow colors on their font material, which a
+                // canvas text has without a renderer.
                 if (enfant.GetComponent<TMP_Text>() != null)
                 {
-                    enfant.GetComponent<Renderer>().material.SetColor("_FaceColor", couleur);
-                    enfant.GetComponent<Renderer>().material.SetColor("_GlowColor", couleur);
+                    enfant.GetComponent<TMP_Text>().fontMaterial.SetColor("_FaceColor", couleur);
+                    enfant.GetComponent<TMP_Text>().fontMaterial.SetColor("_GlowColor", couleur);
                 }
                     
             }

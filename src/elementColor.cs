@@ -8,16 +8,16 @@ public class elementColor : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Each component that is present gets the color. A text object gets emission, face and
-        // glow.
+        // Each component that is present gets the color. A text object gets face and glow on its
+        // font material, and emission too where it has a renderer.
         if (GetComponent<Renderer>() != null)
             GetComponent<Renderer>().material.SetColor("_EmissionColor", couleur);
         if (GetComponent<Image>() != null)
             GetComponent<Image>().color = couleur;
         if (GetComponent<TMP_Text>() != null)
         {
-            GetComponent<Renderer>().material.SetColor("_FaceColor", couleur);
-            GetComponent<Renderer>().material.SetColor("_GlowColor", couleur);
+            GetComponent<TMP_Text>().fontMaterial.SetColor("_FaceColor", couleur);
+            GetComponent<TMP_Text>().fontMaterial.SetColor("_GlowColor", couleur);
         }
     }
 	

@@ -23,6 +23,7 @@ namespace Tests
             Assert.Equal(300f, kinematic.GetMovementTableValueAt(0), 3);
             Assert.Equal(120f, kinematic.GetMovementTableValueAt(5), 3);
             Assert.Equal(1.5f, kinematic.GetTimeTableValueAt(5), 4);
+            Assert.Equal(-563.98f, kinematic.GetAccelerationTableValueAt(10), 1);
         }
 
         [Fact]
@@ -48,6 +49,7 @@ namespace Tests
         [Fact]
         public void DraggingTheSliderSetsTheCrankLength()
         {
+            play.Do("hand right to InputRodLength/Slider", "wait 0.1", "hand right by 0 0 -0.4", "wait 0.1");
             shortenTheCrank();
             Assert.Equal(0.06f, crankRod.CrankLength, 4);
             Assert.Equal("Manivelle 60 mm", Play.Text("InputCrankLength/texte"));
@@ -94,6 +96,10 @@ namespace Tests
             Assert.Equal(0.16f, crankRod.CrankLength, 4);
             Assert.Equal(0.21f, crankRod.RodLength, 4);
             Assert.False(float.IsNaN(crankRod.Rod.EndPart.position.x));
+
+            play.Do("set InputRodLength MinValueOut 0.05", "wait 0.04");
+            Assert.Equal(0.18f, crankRod.RodLength, 4);
+            Assert.False(float.IsNaN(crankRod.RodAngle));
         }
 
         [Fact]
@@ -101,7 +107,7 @@ namespace Tests
         {
             var line = Play.Get<LineRenderer>("MovementLine");
             var kinematic = Play.Get<Kinematic>("DataInterface");
-            Assert.Equal(kinematic.LinePoints, line.positionCount);
+            Assert.Equal(kinematic.LinePoints + 1, line.positionCount);
             Assert.Equal(300f / ((300 + 120) / 0.5f), line.GetPosition(0).y, 3);
             Assert.Equal(1f, line.GetPosition(line.positionCount - 1).x, 4);
             shortenTheCrank();
@@ -136,7 +142,7 @@ namespace Tests
             Assert.Equal("||AH|| =  45.00", Play.Text("DynamicEquation_AH"));
             Assert.StartsWith("Vp = -90.00 x 2.09(sin(0.52)", Play.Text("DynamicEquation_VitessePiston"));
             Assert.EndsWith("= -129.23 mm/s", Play.Text("DynamicEquation_VitessePiston"));
-            Assert.EndsWith("= 426.49 mm/s²", Play.Text("DynamicEquation_AccelerationPiston"));
+            Assert.EndsWith("= -426.49 mm/s²", Play.Text("DynamicEquation_AccelerationPiston"));
         }
 
         [Fact]

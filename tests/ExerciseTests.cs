@@ -41,6 +41,7 @@ namespace Tests
             play.Do("send FaceBielleManivelle hideElements", "wait 1.1");
             Assert.Equal(0.15f, Play.Object("PointMin").transform.localPosition.x, 3);
             Assert.Equal(0.35f, Play.Object("PointMax").transform.localPosition.x, 3);
+            Assert.False(Play.Object("QuizInterface").activeSelf);
             play.Do("hand right to InputCrankLength/Slider", "wait 0.1", "trigger right on", "hand right by 0.0114 0 0", "wait 0.1", "trigger right off", "hand right by 0 0 -0.4",
                 "hand left to InputRodLength/Slider", "wait 0.1", "trigger left on", "hand left by 0.0197 0 0", "wait 0.1", "trigger left off", "hand left by 0 0 -0.4", "wait 6");
             Assert.Equal(0.24f, Play.Get<Melmeria.Crankrod.CrankRod>("CrankRod").RodLength, 4);
@@ -52,7 +53,6 @@ namespace Tests
             Assert.True(Play.Get<Checkbox>("EtapeLongueurs/Checkbox").State);
             Assert.True(Play.Get<CrankRodStep>("EtapeLongueurs").Completed);
 
-            play.Do("send QuizInterface Close");
             Assert.False(Play.Object("QuizInterface").activeSelf);
             play.Touch("SuivantBM/Bouton");
             Assert.True(Play.Object("QuizInterface").activeSelf);
@@ -100,6 +100,7 @@ namespace Tests
             play.Do("wait 1");
             Assert.False(Play.Object("GoodGame").activeSelf);
 
+            play.Do("set ScrewNut LoopType loop");
             play.Touch("BoutonReset/Bouton");
             play.Do("wait 3");
             Assert.Equal(0.1f, Play.Object("Nut").transform.localPosition.x, 3);
@@ -130,7 +131,7 @@ namespace Tests
         [Fact]
         public void QuizAsksEachQuestionThenTellsTheExercise()
         {
-            play.Do("send FaceBielleManivelle hideElements", "wait 0.6");
+            play.Do("send FaceBielleManivelle hideElements", "wait 0.1", "send Quiz StartQuiz", "wait 0.6");
             Assert.Equal("Quelle est la course du piston ?", Play.Text("Question"));
             Assert.Equal("La somme des deux longueurs", Play.Text("Reponse2/Texte"));
             play.Touch("Reponse0/Checkbox");

@@ -54,6 +54,8 @@ namespace Tests
             Assert.True(Play.Get<MeshRenderer>("CalqueCourbe/btn").enabled);
             Assert.False(Play.Object("Courbe").activeSelf);
             Assert.Equal(1f, Emission("CalqueCourbe/Quad").b, 4);
+            play.Touch("CalqueCourbe/btn");
+            Assert.True(Play.Get<MeshRenderer>("CalqueCourbe/btn").enabled);
             play.Do("wait 3");
             Assert.False(Play.Get<MeshRenderer>("CalqueCourbe/btn").enabled);
             Assert.True(Play.Object("Courbe").activeSelf);
@@ -91,7 +93,7 @@ namespace Tests
         [Fact]
         public void InterfaceGrowsFromZeroOnOpenAndHidesOnClose()
         {
-            play.Do("send FaceBielleManivelle hideElements", "wait 0.6", "send QuizInterface Close");
+            play.Do("send FaceBielleManivelle hideElements", "send QuizInterface Open", "wait 0.6", "send QuizInterface Close");
             Assert.False(Play.Object("QuizInterface").activeSelf);
             play.Do("send QuizInterface Open", "wait 0.1");
             Assert.True(Play.Object("QuizInterface").activeSelf);
@@ -124,10 +126,13 @@ namespace Tests
         public void GrabbingAPartPulsesTheHoldingController()
         {
             int left = Pulses("left");
+            Play.Object("PieceFlottante").transform.SetParent(null);
             play.Do("hand left to PieceFlottante", "wait 0.1", "trigger left on", "wait 0.1");
             Assert.Equal(left + 1, Pulses("left"));
             Assert.True(Play.Get<InteractiblePart>("PieceFlottante").IsGrabed);
             Assert.Equal("CatchPoint", Play.Object("PieceFlottante").transform.parent.name);
+            play.Do("trigger left off", "wait 0.1");
+            Assert.Null(Play.Object("PieceFlottante").transform.parent);
         }
     }
 }

@@ -91,6 +91,20 @@ namespace Tests
             Assert.Equal(0.5f, Play.Get<MeshRenderer>("Pastille").sharedMaterial.GetColor("_EmissionColor").b);
             Assert.Equal(0.7f, Play.Get<MeshRenderer>("TitreAccueil").sharedMaterial.GetColor("_FaceColor").g);
 
+            var card = new GameObject("Carte").AddComponent<colorChilds>();
+            card.couleur = orange;
+            var caption = new GameObject("Legende").AddComponent<TMPro.TextMeshProUGUI>();
+            caption.transform.SetParent(card.transform);
+            var back = new GameObject("Fond").AddComponent<MeshRenderer>();
+            back.sharedMaterial = new Material(Shader.Find("Standard"));
+            back.transform.SetParent(card.transform);
+            var label = new GameObject("Pancarte").AddComponent<TMPro.TextMeshProUGUI>();
+            label.gameObject.AddComponent<elementColor>().couleur = orange;
+            play.Do("wait 0.02");
+            Assert.Equal(orange.g, caption.fontMaterial.GetColor("_FaceColor").g);
+            Assert.Equal(orange.g, back.sharedMaterial.GetColor("_EmissionColor").g);
+            Assert.Equal(orange.g, label.fontMaterial.GetColor("_GlowColor").g);
+
             Material body = Play.Get<MeshRenderer>("Controller_left/Model/body").sharedMaterial;
             Assert.Equal("TextureManette", body.mainTexture.name);
             Assert.True(body.IsKeywordEnabled("_EMISSION"));

@@ -161,7 +161,9 @@ namespace Melmeria.Crankrod
         //***********************************************************************
         public void SetRodLength(float value)
         {
-            RodLength = value;
+            // As in checkLength, the rod stays at least 0.02 longer than the crank, whatever the
+            // slider gives.
+            RodLength = value <= CrankLength + 0.02f ? CrankLength + 0.02f : value;
             Draw();
             resetOldsAngles();
             interfaceUpdate();
@@ -177,7 +179,7 @@ namespace Melmeria.Crankrod
         {
             // Part offsets are divided by 1000 as in CrankRodPart. Offsets of 10 and 5 add 0.015
             // to the value.
-            CrankAngle = value + ((Crank.OffsetFromPivot + Crank.OffsetFromEnd) / 1000);
+            RodAngle = value + ((Rod.OffsetFromPivot + Rod.OffsetFromEnd) / 1000);
             interfaceUpdate();
 
         }
@@ -189,7 +191,7 @@ namespace Melmeria.Crankrod
         //***********************************************************************
         public void SetCrankAngle(int value)
         {
-            RodAngle = value + ((Rod.OffsetFromPivot + Rod.OffsetFromEnd) / 1000);
+            CrankAngle = value + ((Crank.OffsetFromPivot + Crank.OffsetFromEnd) / 1000);
             interfaceUpdate();
         }
 
@@ -229,10 +231,12 @@ namespace Melmeria.Crankrod
             Crank.transform.localRotation = Quaternion.AngleAxis(0, Vector3.zero);
             Vector3 crank = Crank.transform.localPosition;
             crank.Set(Crank.transform.localPosition.x, 0, 0);
+            Crank.transform.localPosition = crank;
 
             Rod.transform.localRotation = Quaternion.AngleAxis(0, Vector3.zero);
             Vector3 rod = Rod.transform.localPosition;
             rod.Set(Rod.transform.localPosition.x, 0, 0);
+            Rod.transform.localPosition = rod;
         }
 
         /// <summary>
@@ -300,7 +304,7 @@ namespace Melmeria.Crankrod
         private void checkLength()
         {
             // Keeps the rod at least 0.02 longer than the crank before the slider values are
-            // applied.
+            // applied; SetRodLength keeps it so for the slider's value too.
             if (RodLength <= CrankLength + 0.02f)
                 RodLength = CrankLength + 0.02f;
 

@@ -19,7 +19,7 @@ namespace Melmeria.Exercices
         [SerializeField] private SliderLineaire[] linkedSlider;
 
         private bool timerStarted;
-        private float timer = 2;
+        private float timer = 0;
 
         private void Update()
         {

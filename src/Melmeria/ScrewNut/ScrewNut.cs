@@ -204,21 +204,21 @@ namespace Melmeria.ScrewNut
 
         /// <summary>
         /// Moves both parts back to the local positions saved in Start and rotates back by the
-        /// amount last added.
+        /// amount last added, once, whatever the animation's loop type.
         /// </summary>
         public void ResetPositons()
         {
             iTween.MoveTo(Screw, iTween.Hash("position", screwTranslationOrigin, "time",
-                        mouvmentDuration, "easeType", EaseType, "isLocal", true, "loopType", LoopType));
+                        mouvmentDuration, "easeType", EaseType, "isLocal", true, "loopType", iTween.LoopType.none));
 
             iTween.RotateAdd(Screw, iTween.Hash("amount", -screwAppliedRotation, "time",
-                mouvmentDuration, "easeType", EaseType, "loopType", LoopType));
+                mouvmentDuration, "easeType", EaseType, "loopType", iTween.LoopType.none));
 
             iTween.MoveTo(Nut, iTween.Hash("position", nutTranslationOrigin, "time",
-                mouvmentDuration, "easeType", EaseType, "isLocal", true, "loopType", LoopType));
+                mouvmentDuration, "easeType", EaseType, "isLocal", true, "loopType", iTween.LoopType.none));
 
             iTween.RotateAdd(Nut, iTween.Hash("amount", -nutAppliedRotation, "time",
-                mouvmentDuration, "easeType", EaseType, "loopType", LoopType));
+                mouvmentDuration, "easeType", EaseType, "loopType", iTween.LoopType.none));
         }
 
         private void releaseAllScrewConstraints()

@@ -39,10 +39,13 @@ namespace Melmeria.UI
 
         /// <summary>
         /// The current state is read from the btn renderer's visibility, so a hidden btn counts as
-        /// active.
+        /// active. A touch is ignored while a delayed reset is pending.
         /// </summary>
         public void MyOnTriggerEnter(Collider other, GameObject gameObject)
         {
+            if (!this.triggerable)
+                return;
+
             this.actif = this.render.enabled;
 
             if (!actif)
@@ -90,7 +93,7 @@ namespace Melmeria.UI
         }
 
         /// <summary>
-        /// Sets triggerable to false, but MyOnTriggerEnter never reads it.
+        /// Blocks new triggers until the reset has run.
         /// </summary>
         private IEnumerator delayedReset(float time)
         {

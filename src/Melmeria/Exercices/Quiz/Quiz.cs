@@ -228,9 +228,8 @@ namespace Melmeria.Exercices.Quiz
         // Use this for initialization
         void Start()
         {
+            // The quiz is only loaded here; its exercise opens it once every step is done.
             loadQuiz();
-            // The quiz opens as soon as the scene starts.
-            StartQuiz();
         }
 
         ///////////////////
