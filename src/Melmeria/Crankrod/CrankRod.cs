@@ -105,9 +105,7 @@ namespace Melmeria.Crankrod
         public Material Mat_BielleMilieu;
 
         /// <summary>
-        /// Set by reset(). previousRodAngle holds CrankAngle and previousCrankAngle holds RodAngle.
-        /// previousRodLength holds CrankLength and previousCrankLength holds RodLength.
-        /// resetOldsAngles and checkLength read them with this same pairing.
+        /// Set by reset(), and read back by resetOldsAngles and checkLength.
         /// </summary>
         private float previousRodLength;
         private float previousCrankLength;
@@ -221,10 +219,10 @@ namespace Melmeria.Crankrod
         //***********************************************************************
         private void reset()
         {
-            previousRodAngle = CrankAngle;
-            previousCrankAngle = RodAngle;
-            previousRodLength = CrankLength;
-            previousCrankLength = RodLength;
+            previousCrankAngle = CrankAngle;
+            previousRodAngle = RodAngle;
+            previousCrankLength = CrankLength;
+            previousRodLength = RodLength;
 
             CrankAngle = RodAngle = 0;
 
@@ -246,16 +244,16 @@ namespace Melmeria.Crankrod
         private void resetOldsAngles()
         {
             // Puts back the angles saved by reset(), so a length change keeps the current pose.
-            CrankAngle = previousRodAngle;
-            RodAngle = previousCrankAngle;
+            CrankAngle = previousCrankAngle;
+            RodAngle = previousRodAngle;
         }
 
         /// Si le maintien est actif
         /// <summary>
-        /// Sets the crank angle.
+        /// Sets the rod angle from the crank angle.
         /// </summary>
         //***********************************************************************
-        private void setCrankAngle()
+        private void constrainRodAngle()
         {
             // Keeps the rod on the crank pin, mirrored as 360 minus the computed angle. For
             // example, 115.4 becomes 244.6.
@@ -326,7 +324,7 @@ namespace Melmeria.Crankrod
 
             // reset() stores CrankLength here, so this fires when CrankLength has changed since
             // the last Draw, such as from the inspector.
-            if (previousRodLength != CrankLength)
+            if (previousCrankLength != CrankLength)
             {
                 SetCrankLength(CrankLength);
                 interfaceUpdate();
@@ -348,7 +346,7 @@ namespace Melmeria.Crankrod
 
 
 
-            if (previousCrankLength != RodLength)
+            if (previousRodLength != RodLength)
             {
                 SetRodLength(RodLength);
                 interfaceUpdate();
@@ -384,7 +382,7 @@ namespace Melmeria.Crankrod
             // applied.
             if (IsRotationAutomatic && IsRodConstrained)       // Rotation automatique and change the angles
             {
-                setCrankAngle();
+                constrainRodAngle();
                 updateAngles();
                 automaticRotation();
             }
@@ -395,7 +393,7 @@ namespace Melmeria.Crankrod
             }
             else if (IsRodConstrained)      //changer les angles
             {
-                setCrankAngle();
+                constrainRodAngle();
                 updateAngles();
 
                 // Manual modes read the dial after applying the angles, so a dial change shows on
