@@ -36,27 +36,27 @@ public class SpreadSheet : MonoBehaviour
             var beta = Mathf.Acos(1 - crankLength * crankLength / (4 * rodLength * rodLength) * (1 - Mathf.Cos(2 * theta)));
 
             // Calcul en degré (pour le moment)
-            var alphaValue = 57.29578f * kin.GetThetaTableValueAt(i);
-            var betaValue = beta * 57.29578f;
+            var thetaValue = Mathf.Rad2Deg * kin.GetThetaTableValueAt(i);
+            var betaValue = beta * Mathf.Rad2Deg;
             // The three angles of the triangle add up to 180 degrees, so the third is derived from
             // the other two.
-            var thetaValue = 180 - alphaValue - betaValue;
+            var alphaValue = 180 - thetaValue - betaValue;
 
             // Cas particulier "Radian"
             if (AngleValue == AngleValue.radian)
             {
-                // Multiplying by 0.017453292 turns the degree values back into radians, so 90
+                // Multiplying by Deg2Rad turns the degree values back into radians, so 90
                 // becomes about 1.5708.
-                alphaValue *= 0.017453292f;
-                betaValue *= 0.017453292f;
-                thetaValue *= 0.017453292f;
+                thetaValue *= Mathf.Deg2Rad;
+                betaValue *= Mathf.Deg2Rad;
+                alphaValue *= Mathf.Deg2Rad;
             }
 
             // Times and kinematic values keep two decimals, while angles keep one.
             Temp.transform.GetChild(i).GetComponent<TMP_Text>().text = Math.Round(kin.GetTimeTableValueAt(i), 2).ToString();
-            Theta.transform.GetChild(i).GetComponent<TMP_Text>().text = Math.Round(alphaValue, 1).ToString();
+            Theta.transform.GetChild(i).GetComponent<TMP_Text>().text = Math.Round(thetaValue, 1).ToString();
             Beta.transform.GetChild(i).GetComponent<TMP_Text>().text = Math.Round(betaValue, 1).ToString();
-            Alpha.transform.GetChild(i).GetComponent<TMP_Text>().text = Math.Round(thetaValue, 1).ToString();
+            Alpha.transform.GetChild(i).GetComponent<TMP_Text>().text = Math.Round(alphaValue, 1).ToString();
 
             Movement.transform.GetChild(i).GetComponent<TMP_Text>().text = Math.Round(kin.GetMovementTableValueAt(i), 2).ToString();
             Speed.transform.GetChild(i).GetComponent<TMP_Text>().text = Math.Round(kin.GetSpeedTableValueAt(i), 2).ToString();
