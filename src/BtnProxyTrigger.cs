@@ -1,4 +1,5 @@
 using UnityEngine;
+using Melmeria;
 
 public class BtnProxyTrigger : MonoBehaviour
 {
@@ -8,7 +9,7 @@ public class BtnProxyTrigger : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if (other.name == "CatchPoint")
+        if (other.name == Constants.Name_CatchPoint)
         {
             transform.parent.GetComponent<Melmeria.UI.BoutonSurCalque>().MyOnTriggerEnter(other, gameObject);
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Melmeria;
 using Valve.VR;
 
 /// <summary>
@@ -55,7 +56,7 @@ public class CatchMe : MonoBehaviour
         if (m_other == null)
             return;
 
-        if (m_other.CompareTag("Grabbable"))
+        if (m_other.CompareTag(Constants.Tag_Grabbable))
         {
             // Parents are compared by name, so the object is reparented once, not again on every
             // held frame. An object at the scene's root has no parent yet.
@@ -86,7 +87,7 @@ public class CatchMe : MonoBehaviour
             }
 
         }
-        else if (m_other.CompareTag("Slidable"))
+        else if (m_other.CompareTag(Constants.Tag_Slidable))
         {
             // Snaps the slider to the hand, then keeps only its local x on the rail. It stays held
             // even after leaving the trigger, because OnTriggerExit ignores Slidable while the
@@ -105,7 +106,7 @@ public class CatchMe : MonoBehaviour
             }
 
         }
-        else if (m_other.CompareTag("Rotable"))
+        else if (m_other.CompareTag(Constants.Tag_Rotable))
         {
             // The target angle is the negated controller roll plus the offset taken at grab. It
             // wraps by one turn. Example: 370 becomes 10, and -5 becomes 355.
@@ -148,20 +149,20 @@ public class CatchMe : MonoBehaviour
         m_other = other;
         OriginalParent = m_other.transform.parent;
 
-        if (other.CompareTag("Rotable"))
+        if (other.CompareTag(Constants.Tag_Rotable))
         {
             calculDeltaAngleZ(other);
         }
 
 
 
-        if (other.CompareTag("Grabbable"))
+        if (other.CompareTag(Constants.Tag_Grabbable))
         {
-            Vibre(65535);
+            Vibre(Constants.VibrationTime_Max);
         }
-        if (other.CompareTag("Slidable"))
+        if (other.CompareTag(Constants.Tag_Slidable))
         {
-            Vibre(65535);
+            Vibre(Constants.VibrationTime_Max);
         }
 
 
@@ -173,7 +174,7 @@ public class CatchMe : MonoBehaviour
             return;
 
         // A slider only touched, without the trigger, is let go.
-        if (other.CompareTag("Slidable") && (SliderGrabed || SteamVR_TrackedControllerScript.triggerPressed))
+        if (other.CompareTag(Constants.Tag_Slidable) && (SliderGrabed || SteamVR_TrackedControllerScript.triggerPressed))
             return;
 
         if (m_other.GetComponent<InteractiblePart>() != null)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Melmeria;
 using UnityEngine.Events;
 
 [RequireComponent(typeof(Checkbox))]
@@ -17,7 +18,7 @@ public class CheckboxButton : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if(other.name == "CatchPoint")
+        if(other.name == Constants.Name_CatchPoint)
         {
             if (checkbox.State)
             {

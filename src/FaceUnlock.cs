@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using Melmeria;
 
 /// <summary>
 /// Slider lock on a cube face; pulling the slider down to its stop while the trigger is held
@@ -94,7 +95,7 @@ public class FaceUnlock : MonoBehaviour
 
     public void MyOnTriggerExit(Collider other, GameObject source)
     {
-        if (other.name == "CatchPoint")
+        if (other.name == Constants.Name_CatchPoint)
         {
             var trigger = other.GetComponentInParent<SteamVR_TrackedController>();
 
@@ -105,7 +106,7 @@ public class FaceUnlock : MonoBehaviour
 
     public void MyOnTriggerStay(Collider other, GameObject source)
     {
-        if (other.name == "CatchPoint")
+        if (other.name == Constants.Name_CatchPoint)
         {
             srcMovement = other.gameObject;
             var trigger = other.GetComponentInParent<SteamVR_TrackedController>();

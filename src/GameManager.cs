@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Melmeria;
 using Valve.VR;
 
 public class GameManager : MonoBehaviour
@@ -28,10 +29,10 @@ public class GameManager : MonoBehaviour
     public SteamVR_TrackedObject[] Controllers = new SteamVR_TrackedObject[2];
 
     /// <summary>
-    /// The value is the pulse length for TriggerHapticPulse. 65535 is the largest value a ushort
-    /// can hold.
+    /// The value is the pulse length for TriggerHapticPulse. VibrationTime_Max is the largest
+    /// value a ushort can hold.
     /// </summary>
-    public static void ControllerVibration(SteamVR_TrackedObject controller ,ushort value = 65535)
+    public static void ControllerVibration(SteamVR_TrackedObject controller ,ushort value = Constants.VibrationTime_Max)
     {
         SteamVR_Controller.Input((int)controller.index).TriggerHapticPulse(value, EVRButtonId.k_EButton_Axis0);
 
@@ -41,7 +42,7 @@ public class GameManager : MonoBehaviour
     /// Right and Left match "right" and "left" in lowercase inside the controller's object name.
     /// The match is case-sensitive.
     /// </summary>
-    public void ControllerVibration(ControllerSide side = ControllerSide.Both ,ushort value = 65535)
+    public void ControllerVibration(ControllerSide side = ControllerSide.Both ,ushort value = Constants.VibrationTime_Max)
     {
         switch (side)
         {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Melmeria;
 
 public class ProxyTrigger : MonoBehaviour {
 
@@ -9,7 +10,7 @@ public class ProxyTrigger : MonoBehaviour {
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if (other.name == "CatchPoint")
+        if (other.name == Constants.Name_CatchPoint)
         {
             transform.parent.GetComponent<FaceUnlock>().MyOnTriggerEnter(other, gameObject);
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Melmeria;
 using Melmeria.UI;
 
 public class TabTrigger : MonoBehaviour
@@ -11,7 +12,7 @@ public class TabTrigger : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if (other.name == "CatchPoint")
+        if (other.name == Constants.Name_CatchPoint)
         {
             print("Touch : " + TabToActive);
             LinkedGroup.CurrentTab = TabToActive;

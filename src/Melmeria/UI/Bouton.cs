@@ -103,11 +103,11 @@ namespace Melmeria.UI
         /// </summary>
         private void OnTriggerEnter(Collider other)
         {
-            if (!triggerable || other.name != "CatchPoint")
+            if (!triggerable || other.name != Constants.Name_CatchPoint)
                 return;
 
             // The CatchPoint's parent must hold a SteamVR_TrackedObject for the vibration.
-            GameManager.ControllerVibration(other.transform.parent.GetComponent<SteamVR_TrackedObject>(), 65535);
+            GameManager.ControllerVibration(other.transform.parent.GetComponent<SteamVR_TrackedObject>(), Constants.VibrationTime_Max);
             
             OnTrigger.Invoke();
 

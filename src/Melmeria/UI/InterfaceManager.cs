@@ -85,7 +85,7 @@ namespace Melmeria.UI
         /// </summary>
         private void OnTriggerEnter(Collider other)
         {
-            if (other.name == "CatchPoint")
+            if (other.name == Constants.Name_CatchPoint)
             {
                 if (UseOriginalColor)
                     mat.SetColor("_EmissionColor", originalColor * BoostValue);
@@ -99,7 +99,7 @@ namespace Melmeria.UI
         /// </summary>
         private void OnTriggerExit(Collider other)
         {
-            if (other.name == "CatchPoint")
+            if (other.name == Constants.Name_CatchPoint)
             {
                 if (UseOriginalColor)
                     mat.SetColor("_EmissionColor", originalColor);

@@ -56,7 +56,7 @@ namespace Melmeria.UI
             if (valueOut != value)
             {
                 valueOut = value;
-                GameManager.Instance.ControllerVibration(ControllerSide.Both, 65535);
+                GameManager.Instance.ControllerVibration(ControllerSide.Both, Constants.VibrationTime_Max);
             }
 
             // Shown scaled by 1000, so 0.5 displays as 500.
