@@ -113,7 +113,6 @@ public class CatchMe : MonoBehaviour
             if (SteamVR_TrackedControllerScript.triggerPressed)
             {
                 int parentAngle = -(int)transform.parent.localEulerAngles.z;
-                int grabAngle = (int)m_other.transform.localEulerAngles.z;
                 float angleZ = parentAngle + deltaRotationAngleZ;
 
                 if (angleZ > 359)

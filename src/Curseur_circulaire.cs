@@ -41,7 +41,7 @@ public class Curseur_circulaire : MonoBehaviour
     void Start()
     {
         // Needs a child named texte with a TMP_Text component.
-        textPro = base.transform.Find("texte").gameObject;
+        textPro = transform.Find("texte").gameObject;
         curseurImage = Curseur.GetComponent<Image>();
 
         curseurProgression = 0;
@@ -62,7 +62,7 @@ public class Curseur_circulaire : MonoBehaviour
         {
             // Only updates when the dial, rounded to whole degrees, is on a multiple of
             // limiteDAngle. Between multiples the last value is kept.
-            curseurProgression = (float) (Btn.transform.localRotation.eulerAngles.z) / 360;
+            curseurProgression = Btn.transform.localRotation.eulerAngles.z / 360;
             
             if(curseurProgression>1)
             {

@@ -60,18 +60,15 @@ public class Equations : MonoBehaviour
     /// </summary>
     string stringFrac(string sup, string sub, string space)
     {
-        string output = "<voffset=0.015><u>"+sup+"</u><space="+space+"m><voffset=-0.015>"+sub+"</voffset></voffset>";
-        return output;
+        return "<voffset=0.015><u>"+sup+"</u><space="+space+"m><voffset=-0.015>"+sub+"</voffset></voffset>";
     }
     string stringSpace(float size)
     {
-        string output = "<space=" + size + "m>";
-        return output;
+        return "<space=" + size + "m>";
     }
     string addDot(string s)
     {
-        string output = "<space=0.08m><voffset=0.005>\u02d9<space=-0.013m><voffset=0>" + s + "</voffset></voffset>";
-        return output;
+        return "<space=0.08m><voffset=0.005>\u02d9<space=-0.013m><voffset=0>" + s + "</voffset></voffset>";
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class TTSpeach : MonoBehaviour
     /// </summary>
     string loadXMLStandalone(string fileName)
     {
-        string path = System.IO.Path.Combine("StreamingAssets/TTS", fileName);
+        string path = Path.Combine("StreamingAssets/TTS", fileName);
         string filePath = Path.Combine(Application.dataPath, path);
         StreamReader reader = new StreamReader(filePath);
         string result = reader.ReadToEnd();

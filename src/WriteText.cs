@@ -70,7 +70,7 @@ public class WriteText : MonoBehaviour
         for (int i = 0; i != texte.Length; )
         {
             i++;
-            GetComponent<TextMeshPro>().text = string.Empty + texte.Substring(0, i);
+            GetComponent<TextMeshPro>().text = texte.Substring(0, i);
 
             // The wait is vitesseTexte × frame time. Example: 0.5 × 0.011 s is 0.0055 s, shorter
             // than a frame, so about one character appears per frame.

@@ -20,13 +20,13 @@ namespace Melmeria.Parts
         /// </summary>
         public override void Init()
         {
-            if (base.gameObject.GetComponent<MeshRenderer>() == null)
+            if (gameObject.GetComponent<MeshRenderer>() == null)
             {
-                renderer = base.gameObject.AddComponent<MeshRenderer>();
+                renderer = gameObject.AddComponent<MeshRenderer>();
             }
             else
             {
-                renderer = base.gameObject.GetComponent<MeshRenderer>();
+                renderer = gameObject.GetComponent<MeshRenderer>();
             }
 
             if (renderer)
@@ -34,13 +34,13 @@ namespace Melmeria.Parts
                 renderer.material = Mat;
             }
 
-            if (base.gameObject.GetComponent<MeshFilter>() == null)
+            if (gameObject.GetComponent<MeshFilter>() == null)
             {
-                filter = base.gameObject.AddComponent<MeshFilter>();
+                filter = gameObject.AddComponent<MeshFilter>();
             }
             else
             {
-                filter = base.gameObject.GetComponent<MeshFilter>();
+                filter = gameObject.GetComponent<MeshFilter>();
             }
             if (filter)
             {

@@ -187,8 +187,7 @@ namespace Melmeria.Exercices.Quiz
         private List<Answer> loadAnswers(XElement question)
         {
             List<Answer> answers = new List<Answer>();
-            IEnumerable<XElement> answerXmlElements = question.Elements("answer")
-                .Select(answer => answer);
+            IEnumerable<XElement> answerXmlElements = question.Elements("answer");
 
             foreach (XElement answerXml in answerXmlElements)
             {
