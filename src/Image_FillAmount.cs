@@ -43,26 +43,26 @@ public class Image_FillAmount : MonoBehaviour
     private void LateUpdate()
     {
 
-        float angleR = BielleManivelle.CrankAngle;
-        float angRod = BielleManivelle.RodAngle;
+        float crankAngle = BielleManivelle.CrankAngle;
+        float rodAngle = BielleManivelle.RodAngle;
         if (BM == type.Manivelle)
         {
 
             // Maps 0 to 360 degrees onto a 0 to 1 fill. Past half a turn it fills the shorter arc
             // the other way, so 270 degrees gives 0.25 counter-clockwise.
-            float angleR2 = angleR / 360;
+            float crankFill = crankAngle / 360;
 
-            if (angleR2 > 0.5f)
+            if (crankFill > 0.5f)
             {
-                angleR2 = 1 - angleR2;
+                crankFill = 1 - crankFill;
                 img.fillClockwise = false;
             }
             else
             {
-                angleR2 -= 0.01f; //valeur pour pas que ça soit figé à zero
+                crankFill -= 0.01f; //valeur pour pas que ça soit figé à zero
                 img.fillClockwise = true;
             }
-                img.fillAmount = angleR2;
+                img.fillAmount = crankFill;
 
         }
         else if (BM == type.Bielle)
@@ -70,20 +70,20 @@ public class Image_FillAmount : MonoBehaviour
 
             // Measured from 180 degrees, so a rod angle of 90 gives 0.25. A negative result is
             // mirrored to a positive fill.
-            float angR = (180 - angRod) / 360;
-            if (angR > 0)
+            float rodFill = (180 - rodAngle) / 360;
+            if (rodFill > 0)
             {
                 img.fillClockwise = true;
             }
-            if (angR > 0.5f)
+            if (rodFill > 0.5f)
             {
                 img.fillClockwise = false;
             }
-            if(angR < 0)
+            if(rodFill < 0)
             {
-                angR *= -1f;
+                rodFill *= -1f;
             }
-            img.fillAmount = angR;
+            img.fillAmount = rodFill;
 
         }
         else if(BM == type.Troisieme)

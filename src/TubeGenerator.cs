@@ -143,10 +143,10 @@ public class TubeGenerator : MonoBehaviour {
 
         #region Triangles
         // Counts quads across all four rings. 24 sides give 96 quads and 576 indices.
-        int nbTrianglesCap = nbSides * 4;
-        int nbFace = nbTrianglesCap * 2;
-        int nbTriangles = nbFace * 3;
-        int[] triangles = new int[nbTriangles];
+        int nbQuads = nbSides * 4;
+        int nbTriangles = nbQuads * 2;
+        int nbIndices = nbTriangles * 3;
+        int[] triangles = new int[nbIndices];
 
         int t = 0;
 

@@ -7,7 +7,7 @@ using System.IO;
 
 public class WriteText : MonoBehaviour
 {
-    delegate IEnumerator delegateName();
+    delegate IEnumerator CoroutineMethod();
     [Range(0.01f, 5f)]
     public float vitesseTexte = 0.5f;
     public float delay = 1f;
@@ -53,7 +53,7 @@ public class WriteText : MonoBehaviour
         return s;
     }
 
-    IEnumerator launchAfterDelay(delegateName function, float delay)
+    IEnumerator launchAfterDelay(CoroutineMethod function, float delay)
     {
         yield return new WaitForSeconds(delay);
         StartCoroutine(function());

@@ -141,13 +141,12 @@ namespace Melmeria.Parts
             #endregion
 
             #region Triangles
-            // Despite its name, this counts quads over all four rings: nbSides per ring, each made
-            // of two triangles with three indices. With 24 sides: 96 quads, 192 triangles, 576
-            // indices.
-            int nbTrianglesCap = nbSides * 4;
-            int nbFace = nbTrianglesCap * 2;
-            int nbTriangles = nbFace * 3;
-            int[] triangles = new int[nbTriangles];
+            // Counts quads over all four rings: nbSides per ring, each made of two triangles with
+            // three indices. With 24 sides: 96 quads, 192 triangles, 576 indices.
+            int nbQuads = nbSides * 4;
+            int nbTriangles = nbQuads * 2;
+            int nbIndices = nbTriangles * 3;
+            int[] triangles = new int[nbIndices];
 
             int t = 0;
 

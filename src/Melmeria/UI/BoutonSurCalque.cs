@@ -41,7 +41,7 @@ namespace Melmeria.UI
         /// The current state is read from the btn renderer's visibility, so a hidden btn counts as
         /// active. A touch is ignored while a delayed reset is pending.
         /// </summary>
-        public void MyOnTriggerEnter(Collider other, GameObject gameObject)
+        public void MyOnTriggerEnter(Collider other, GameObject source)
         {
             if (!this.triggerable)
                 return;

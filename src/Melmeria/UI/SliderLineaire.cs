@@ -44,10 +44,10 @@ namespace Melmeria.UI
             float sliderPos = Slider.localPosition.x;
             // Maps 0..LimiteMax onto MinValueOut..MaxValueOut. LimiteMin is not part of the scale.
             // Example: LimiteMax 0.162, range 0..1, position 0.081 gives 0.5.
-            float oldValue = sliderPos * ((MaxValueOut - MinValueOut) / LimiteMax) + MinValueOut;
+            float mappedValue = sliderPos * ((MaxValueOut - MinValueOut) / LimiteMax) + MinValueOut;
             // Rounding to two decimals means vibration fires only on 0.01 steps, not on every tiny
             // move.
-            float value = (float)Math.Round(oldValue, 2);
+            float value = (float)Math.Round(mappedValue, 2);
 
             // This runs after value is computed, so a new minimum takes effect on the next frame.
             if (sliderLimiteMin != null)
